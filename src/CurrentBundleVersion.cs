@@ -1,0 +1,6 @@
+using UnityEngine;
+
+static public class CurrentBundleVersion
+{
+	static public readonly string version = "1.0.0";
+}

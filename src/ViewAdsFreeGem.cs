@@ -1,0 +1,68 @@
+using UnityEngine;
+
+[BindPrefab("Prefab/View/Normal/ViewAdsFreeGem")]
+public class ViewAdsFreeGem : ViewBase
+{
+    /// <summary>
+    /// Gems granted per watched ad.
+    /// </summary>
+    private int reward = 5;
+
+    public override void InitBtn()
+    {
+        Util.Get("node/btn_close").AddListener(Close);
+        Util.Get("node/btn_ads").AddListener(ClickAd);
+    }
+
+    public override void Enable()
+    {
+        UMMgr.UMEvent("video", "freeGem_show");
+        RefreshShow();
+    }
+
+    private void RefreshShow()
+    {
+        Util.Get("node/img_icon/tmp_count").Tmp.text = string.Format("x{0}", reward);
+        // DailyFreeGemCount counts uses left out of 5, so 3 left shows "2/5".
+        Util.Get("node/tmp_tip").Tmp.text = string.Format("当天已领{0}/{1}次", 5 - NormalSingleton<DailyMgr>.Instance.DailyFreeGemCount, 5);
+    }
+
+    private void ClickAd()
+    {
+        if (NormalSingleton<DailyMgr>.Instance.DailyFreeGemCount > 0)
+        {
+            AdMgr.ShowRewardAd("freeGem");
+        }
+        else
+        {
+            NormalSingleton<UIMgr>.Instance.ShowTip("今日次数已用尽");
+        }
+    }
+
+    private void RewardAd()
+    {
+        // The daily use is spent before the reward is shown. Once none are left, the panel closes
+        // instead of refreshing.
+        NormalSingleton<DailyMgr>.Instance.ChangeDailyFreeGemCount();
+        NormalSingleton<UIMgr>.Instance.ShowAssetConfirm(1, reward);
+
+        if (NormalSingleton<DailyMgr>.Instance.DailyFreeGemCount <= 0)
+        {
+            Close();
+        }
+        else
+        {
+            RefreshShow();
+        }
+    }
+
+    public override void RegisterEvent()
+    {
+        EventCenter.AddListener(EventType.Ads_FreeGem, RewardAd);
+    }
+
+    public override void RemoveEvent()
+    {
+        EventCenter.RemoveListener(EventType.Ads_FreeGem, RewardAd);
+    }
+}
