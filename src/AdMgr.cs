@@ -113,7 +113,7 @@ public class AdMgr
 		TopOnNative.loadNative();
 	}
 
-	public static void ShowNativeAd(int type)
+	public static void ShowNativeAd(int type = 1)
 	{
 		if (!noAd)
 		{

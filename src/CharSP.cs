@@ -1,32 +1,32 @@
 public class CharSP
 {
     public static string char_yanglo =
-        $"{DataCommon.strCharSP[15]}{DataCommon.strCharSP[17]}";
+        $"{GameConst.CHAR_SPECIAL[15]}{GameConst.CHAR_SPECIAL[17]}";
 
     public static string char_zuanqia =
-        $"{DataCommon.strCharSP[18]}{DataCommon.strCharSP[16]}";
+        $"{GameConst.CHAR_SPECIAL[18]}{GameConst.CHAR_SPECIAL[16]}";
 
     public static string char_jine =
-        $"{DataCommon.strCharSP[5]}{DataCommon.strCharSP[14]}";
+        $"{GameConst.CHAR_SPECIAL[5]}{GameConst.CHAR_SPECIAL[14]}";
 
     public static string char_xianji =
-        $"{DataCommon.strCharSP[2]}{DataCommon.strCharSP[5]}";
+        $"{GameConst.CHAR_SPECIAL[2]}{GameConst.CHAR_SPECIAL[5]}";
 
     public static string char_hongba =
-        $"{DataCommon.strCharSP[1]}{DataCommon.strCharSP[3]}";
+        $"{GameConst.CHAR_SPECIAL[1]}{GameConst.CHAR_SPECIAL[3]}";
 
     public static string char_tixia =
-        $"{DataCommon.strCharSP[0]}{DataCommon.strCharSP[2]}";
+        $"{GameConst.CHAR_SPECIAL[0]}{GameConst.CHAR_SPECIAL[2]}";
 
     public static string char_yuan =
-        $"{DataCommon.strCharSP[4]}";
+        $"{GameConst.CHAR_SPECIAL[4]}";
 
     public static string char_zhif =
-        $"{DataCommon.strCharSP[6]}{DataCommon.strCharSP[8]}";
+        $"{GameConst.CHAR_SPECIAL[6]}{GameConst.CHAR_SPECIAL[8]}";
 
     public static string char_qianba =
-        $"{DataCommon.strCharSP[10]}{DataCommon.strCharSP[9]}";
+        $"{GameConst.CHAR_SPECIAL[10]}{GameConst.CHAR_SPECIAL[9]}";
 
     public static string char_daozan =
-        $"{DataCommon.strCharSP[11]}{DataCommon.strCharSP[13]}";
+        $"{GameConst.CHAR_SPECIAL[11]}{GameConst.CHAR_SPECIAL[13]}";
 }

@@ -279,6 +279,6 @@ public class ViewHome : ViewBase
 
     private void CheckDanger()
     {
-        List<Enemy> list = MonoSingleton<EnemyGenerator>.Instance.list_Enemies;
+        List<NodeEnemy> list = MonoSingleton<EnemyGenerator>.Instance.list_Enemies;
     }
 }

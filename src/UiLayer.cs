@@ -1,0 +1,7 @@
+/// <summary>
+/// 界面层级
+/// </summary>
+public enum UiLayer
+{
+    Bottom
+}
