@@ -73,6 +73,7 @@ public class MoveItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
                 }
                 Vector3 endPos = UIMgr.Instance.ViewParent.GetComponentInChildren<ViewHome>().transform.Find("NodeBtnArray/btn_fastBuy").localPosition;
                 UIMgr.Instance.ShowRewardTip(ConfigDataMgr.Instance.dic_dataPlants[curCell.Lv].price, endPos);
+                AssetMgr.Instance.ChangeCoin(ConfigDataMgr.Instance.dic_dataPlants[curCell.Lv].price);
                 curCell.MoveChange(0);
                 break;
                 case "DEFENDER"://合成

@@ -69,7 +69,7 @@ public class NodeCellTask : UIUtilBase
                     break;
 
                 case "money_png":
-                    NormalSingleton<AssetMgr>.Instance.ChangeCoin(data.reward);
+                    NormalSingleton<AssetMgr>.Instance.ChangeCoin(NormalSingleton<AssetMgr>.Instance.GetCoinByTime(data.reward));
                     break;
 
                 default:

@@ -44,7 +44,6 @@ public class ViewAdsFreeGem : ViewBase
         // The daily use is spent before the reward is shown. Once none are left, the panel closes
         // instead of refreshing.
         NormalSingleton<DailyMgr>.Instance.ChangeDailyFreeGemCount();
-        NormalSingleton<UIMgr>.Instance.ShowAssetConfirm(1, reward);
 
         if (NormalSingleton<DailyMgr>.Instance.DailyFreeGemCount <= 0)
         {
@@ -54,6 +53,7 @@ public class ViewAdsFreeGem : ViewBase
         {
             RefreshShow();
         }
+        NormalSingleton<UIMgr>.Instance.ShowAssetConfirm(1, reward);
     }
 
     public override void RegisterEvent()
