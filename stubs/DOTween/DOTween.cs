@@ -233,7 +233,6 @@ namespace DG.Tweening
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween { t.loops = loops == 0 ? 1 : loops; t.loopType = loopType; return t; }
         public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion = true) where T : Tween { t.autoKill = autoKillOnCompletion; return t; }
-        public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
 
         public static Sequence Append(this Sequence s, Tween t) { s.Add(s.duration, t); return s; }
@@ -245,7 +244,6 @@ namespace DG.Tweening
     public static class TweenExtensions
     {
         public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
-        public static T Play<T>(this T t) where T : Tween { t.playing = true; return t; }
 
         public static void Restart(this Tween t, bool includeDelay = true)
         {
@@ -264,9 +262,6 @@ namespace DG.Tweening
             t.killed = true;
             DOTween.s_Tweens.Remove(t);
         }
-
-        public static bool IsActive(this Tween t) => !t.killed;
-        public static bool IsPlaying(this Tween t) => t.playing && !t.killed && !t.completed;
     }
 
     public static class ShortcutExtensions
@@ -289,8 +284,6 @@ namespace DG.Tweening
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) =>
             Vector(target, duration, () => target.localScale, v => target.localScale = v, _ => endValue);
-
-        public static Tweener DOScale(this Transform target, float endValue, float duration) => target.DOScale(new Vector3(endValue, endValue, endValue), duration);
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration) =>
             Vector(target, duration, () => target.position, v => target.position = v, _ => endValue);

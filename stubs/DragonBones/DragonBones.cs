@@ -8,12 +8,9 @@ namespace DragonBones
     public class Animation
     {
         public string lastAnimationName { get; private set; } = "";
-        public int playTimes { get; private set; }
-
         public void Play(string animationName = null, int playTimes = -1)
         {
             lastAnimationName = animationName ?? lastAnimationName;
-            this.playTimes = playTimes;
         }
     }
 

@@ -14,7 +14,6 @@ namespace UnityEngine
         public override string name { get => m_GameObject.name; set => m_GameObject.name = value; }
         public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
 
-        public bool CompareTag(string t) => m_GameObject.tag == t;
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
         public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
         public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
@@ -59,7 +58,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Scene.AddInvoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => Scene.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Scene.CancelInvoke(this, methodName);
-        public bool IsInvoking(string methodName) => Scene.IsInvoking(this, methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Scene.StartCoroutine(this, routine);
 
@@ -68,9 +66,6 @@ namespace UnityEngine
             var routine = Scene.Call(this, methodName, null) as IEnumerator;
             return routine == null ? null : Scene.StartCoroutine(this, routine);
         }
-
-        public void StopCoroutine(Coroutine routine) => Scene.StopCoroutines(this, routine);
-        public void StopAllCoroutines() => Scene.StopCoroutines(this, null);
     }
 
     public class YieldInstruction { }
@@ -89,6 +84,5 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0f;
     }
 }

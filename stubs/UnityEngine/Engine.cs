@@ -9,7 +9,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => 1f / 30f;
-        public static float unscaledDeltaTime => deltaTime;
         public static float time { get; private set; }
         public static int frameCount { get; private set; }
 
@@ -45,7 +44,6 @@ namespace UnityEngine
     {
         public static bool multiTouchEnabled { get; set; } = true;
         public static bool GetKey(KeyCode key) => false;
-        public static bool GetKeyDown(KeyCode key) => false;
     }
 
     public interface ILogger
@@ -96,11 +94,8 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float volume = 1f;
-        public bool isPlaying { get; private set; }
-
-        public void Play() => isPlaying = true;
-        public void Pause() => isPlaying = false;
-        public void Stop() => isPlaying = false;
+        public void Play() { }
+        public void Pause() { }
     }
 
     public class Material : Object

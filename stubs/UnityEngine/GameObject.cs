@@ -15,7 +15,6 @@ namespace UnityEngine
 
         public Transform transform { get; }
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
 
@@ -38,8 +37,6 @@ namespace UnityEngine
         public bool activeSelf => m_ActiveSelf;
         public bool activeInHierarchy => m_ActiveSelf && (transform.parent == null ? !IsTemplateRoot : transform.parent.gameObject.activeInHierarchy);
         bool IsTemplateRoot => m_IsTemplate;
-
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -125,6 +122,5 @@ namespace UnityEngine
         }
 
         public static GameObject FindGameObjectWithTag(string tag) => Scene.AllObjects().FirstOrDefault(go => go.tag == tag && go.activeInHierarchy);
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
     }
 }

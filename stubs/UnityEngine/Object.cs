@@ -30,10 +30,7 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
 
-        public int GetInstanceID() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-
         public static void Destroy(Object obj) => Scene.QueueDestroy(obj);
-        public static void Destroy(Object obj, float t) => Scene.QueueDestroy(obj);
         public static void DestroyImmediate(Object obj) => Scene.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target) { }
 
@@ -54,14 +51,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, true);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false);
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T clone = (T)Clone(original, null, true);
-            Transform t = clone is GameObject g ? g.transform : ((Component)(Object)clone).transform;
-            t.position = position;
-            t.rotation = rotation;
-            return clone;
-        }
 
         static Object Clone(Object original, Transform parent, bool worldPositionStays)
         {
@@ -84,7 +73,6 @@ namespace UnityEngine
             var go = new GameObject(src.name, false);
             map[src] = go;
             go.tag = src.tag;
-            go.layer = src.layer;
             go.m_ActiveSelf = src.m_ActiveSelf;
             Transform st = src.transform, dt = go.transform;
             dt.m_LocalPosition = st.m_LocalPosition;

@@ -8,26 +8,19 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode2D { Force, Impulse }
-
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
         public float mass = 1f;
-        public float gravityScale;
-        public bool isKinematic;
 
-        public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
-
-        public void AddForce(Vector2 force, ForceMode2D mode)
+        public void AddForce(Vector2 force)
         {
-            velocity += force / mass * (mode == ForceMode2D.Force ? Physics2D.FixedStep : 1f);
+            velocity += force / mass * Physics2D.FixedStep;
         }
     }
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger;
         public Vector2 offset;
 
         public Rigidbody2D attachedRigidbody

@@ -40,7 +40,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) => Data.ints.TryGetValue(key, out int v) ? v : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => Data.floats.TryGetValue(key, out float v) ? v : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Data.strings.TryGetValue(key, out string v) ? v : defaultValue;
-        public static bool HasKey(string key) => Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
 
         public static void SetInt(string key, int value) { Remove(key); Data.ints[key] = value; Save(); }
         public static void SetFloat(string key, float value) { Remove(key); Data.floats[key] = value; Save(); }

@@ -209,7 +209,6 @@ namespace UnityEngine
         }
 
         internal static void CancelInvoke(MonoBehaviour b, string method) => s_Invokes.RemoveAll(i => i.Target == b && (method == null || i.Method == method));
-        internal static bool IsInvoking(MonoBehaviour b, string method) => s_Invokes.Any(i => i.Target == b && i.Method == method);
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {

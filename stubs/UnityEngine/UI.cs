@@ -107,7 +107,6 @@ namespace UnityEngine.UI
 
     public class Mask : UIBehaviour
     {
-        public bool showMaskGraphic = true;
         public RectTransform rectTransform => (RectTransform)transform;
 
         public virtual bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera) => true;
