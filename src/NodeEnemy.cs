@@ -85,6 +85,7 @@ public class NodeEnemy : UIUtilBase
 
     private void KillAll()
     {
+        if (IsDead) return;
         isKillAll = true;
         Kill();
     }
