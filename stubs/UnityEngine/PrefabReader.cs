@@ -1,4 +1,4 @@
-// Reads the prefab descriptions in Resources/Prefab (see DESIGN.md): one line a node, its path below the root,
+// Reads the prefab descriptions in Resources/Prefab: one line a node, its path below the root,
 // the component types to add and key=value settings (tag, active, pos, size, scale, text, or a field/property of
 // one of the node's components: numbers, true/false, x,y, node paths, comma-separated paths, sprite, sprite*N).
 using System;
