@@ -53,6 +53,8 @@ public class MoveItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
                 case "CELL_BACK":
                 case "CELL_FRONT":
                 targetCell = self.GetComponent<NodeCell>();
+                // Dropped back on its own cell: the plant stays where it was.
+                if (targetCell == curCell) break;
                 targetCell.MoveChange(curCell.Lv);
                 curCell.MoveChange(0);
                 // Guide step 3 advances on a plain move, while step 2 advances on a merge below.

@@ -80,8 +80,9 @@ public class NodeCellTask : UIUtilBase
             // The claimed state is recorded before the parent checks whether every task is
             // claimed.
             NormalSingleton<DailyMgr>.Instance.ChangeDailyTaskClaimState(data.id);
-            gameObject.SetActive(false);
+            // The parent is looked up while this row is still active.
             GetComponentInParent<ViewTask>().CheckTaskClaimedAll();
+            gameObject.SetActive(false);
         }
     }
 

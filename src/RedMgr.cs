@@ -115,9 +115,9 @@ public class RedMgr : MonoSingleton<RedMgr>
         }
         else
         {
-            // A deduction that would reach zero or below is refused: Red 50 with num -50 stays 50.
-            // The value is still saved and broadcast.
-            if (Red + num > 0)
+            // A deduction that would go below zero is refused: Red 50 with num -60 stays 50, while
+            // -50 spends it all. The value is still saved and broadcast.
+            if (Red + num >= 0)
             {
                 Red += num;
             }

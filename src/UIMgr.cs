@@ -293,16 +293,20 @@ public class UIMgr : NormalSingleton<UIMgr>
         else
         {
             MonoSingleton<GameMgr>.Instance.SetPause(true);
-            if (AdMgr.isBannerShowed)
+            // The red-packet screen keeps the banner hidden, as in Show.
+            if (lastPath != "Prefab/View/Red/ViewRed")
             {
-                if (AdMgr.isBannerHide)
+                if (AdMgr.isBannerShowed)
                 {
-                    AdMgr.ReshowBannerAd();
+                    if (AdMgr.isBannerHide)
+                    {
+                        AdMgr.ReshowBannerAd();
+                    }
                 }
-            }
-            else
-            {
-                AdMgr.LoadBannerAd();
+                else
+                {
+                    AdMgr.LoadBannerAd();
+                }
             }
         }
 
@@ -314,10 +318,11 @@ public class UIMgr : NormalSingleton<UIMgr>
     public void ClearAll()
     {
         // Destroying the parent destroys every view instance. Replacing the cache makes later Show
-        // calls load fresh prefabs.
+        // calls load fresh prefabs, and the emptied stack keeps Back and Show off the old paths.
         Object.Destroy(_viewParent.gameObject);
         _viewParent = null;
         _views = new Dictionary<string, IView>();
+        _uiStack.Clear();
     }
     /// <summary>
     /// 控制页面屏蔽层
@@ -375,6 +380,7 @@ public class UIMgr : NormalSingleton<UIMgr>
         if (!string.IsNullOrEmpty(desc))
         {
             TMPGuide.text = desc;
+            TMPGuide.transform.parent.gameObject.SetActive(true);
             // The tip sits 100 above the hole's top edge. Its width is 40 per character plus 40,
             // e.g. 5 characters gives 240.
             TMPGuide.transform.parent.localPosition = new Vector3(0, size.y / 2 + 100 + pos1.y);
