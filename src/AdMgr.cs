@@ -143,6 +143,8 @@ public class AdMgr
 		AndroidJavaClass jb = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject jo = jb.GetStatic<AndroidJavaObject>("currentActivity");
 		jo.Call("kaiping");
+		jo.Dispose();
+		jb.Dispose();
 		}
 	}
 

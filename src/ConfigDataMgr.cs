@@ -99,10 +99,11 @@ public class ConfigDataMgr : NormalSingleton<ConfigDataMgr>
                 // The file is a JSON object. Its keys are discarded and only the values are kept.
                 Dictionary<string, DataAchieve> dicAchieve = JsonConvert.DeserializeObject<Dictionary<string, DataAchieve>>(dataStr);
                 list_dataAchieves = dicAchieve.Values.ToList();
+                Dic_dataAchieves.Clear();
                 for(int i = 0; i < list_dataAchieves.Count; i++)
                 {
-                    // Groups achievements by lv. The dictionary is appended to, never replaced, so
-                    // each load adds to the existing groups.
+                    // Groups achievements by lv. The groups are rebuilt on each load, like the other
+                    // tables.
                     if (Dic_dataAchieves.ContainsKey(list_dataAchieves[i].lv))
                     {
                         Dic_dataAchieves[list_dataAchieves[i].lv].Add(list_dataAchieves[i]);

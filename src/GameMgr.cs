@@ -239,6 +239,7 @@ public class GameMgr : MonoSingleton<GameMgr>
 
             NormalSingleton<DailyMgr>.Instance.Init();
         }
+        webRequest.Dispose();
     }
     /// <summary>
     /// 向服务器上报玩家数据
@@ -280,6 +281,7 @@ public class GameMgr : MonoSingleton<GameMgr>
             Debug.Log("请求成功-ping");
             Debug.Log(webRequest.downloadHandler.text);
         }
+        webRequest.Dispose();
     }
 }
 

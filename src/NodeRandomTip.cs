@@ -50,7 +50,7 @@ public class NodeRandomTip : MonoBehaviour
         int nameType = Random.Range(0, 100) >= 90 ? 1 : 0;
         if (nameType == 0)
         {
-            int reward = list_reward[0];
+            int reward = list_reward[Random.Range(0, list_reward.Count)];
             transform.Find("bg/node/desc").GetComponent<Text>().text = string.Format("用户<color=#50ccbc>{0}</color>{1}<color=#f24736>{2}</color>元成功",
                 Tool.GetChinessName(), GameConst.RED_tixian, reward);
         }

@@ -10,8 +10,10 @@ public class NodeRedAnim : UIUtilBase
     public void Play(Transform target,CallBack callBack = null)
     {
         Sequence seq = DOTween.Sequence();
-        // Stops earlier tweens on this transform so a replay does not fight a running one.
+        // Stops earlier tweens on this transform, the sequence of an earlier play among them, so a
+        // replay does not fight a running one.
         DOTween.Kill(transform);
+        seq.SetTarget(transform);
         transform.localPosition = Vector3.zero;
         gameObject.SetActive(true);
         transform.localScale = Vector3.zero;

@@ -39,6 +39,8 @@ public class UMMgr
             var jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             var jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
             jo.Call("UMEvent", name, type);
+            jo.Dispose();
+            jc.Dispose();
         }
 
         /// <summary>
@@ -51,5 +53,7 @@ public class UMMgr
             var jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
             // The count is sent as a string, matching the two-string call of the other overload.
             jo.Call("UMEvent", name, count.ToString());
+            jo.Dispose();
+            jc.Dispose();
         }
     }

@@ -169,6 +169,7 @@ public class ViewHome : ViewBase
     {
         // Taking the flyer hides it and restarts the 100 s countdown before the ad view opens.
         timer = 100;
+        fly.transform.DOKill();
         fly.transform.localPosition = array_fly_pos[0];
         fly.SetActive(false);
         NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewAdsAS", 0, false);

@@ -74,7 +74,7 @@ public class ViewSetting : ViewBase
         {
             if (Tool.IsNumber(str))
             {
-                GameMgr.Instance.MaxAttackCount = int.Parse(str);
+                GameMgr.Instance.MaxAttackCount = (int)float.Parse(str);
                 tmp_IF_BMAC.text = GameMgr.Instance.MaxAttackCount.ToString();
             }
         });
@@ -82,7 +82,7 @@ public class ViewSetting : ViewBase
         {
             if (Tool.IsNumber(str))
             {
-                GameMgr.Instance.EnemyWaveCD = int.Parse(str);
+                GameMgr.Instance.EnemyWaveCD = (int)float.Parse(str);
                 tmp_IF_WAVECD.text = GameMgr.Instance.EnemyWaveCD.ToString();
             }
         });
@@ -92,7 +92,7 @@ public class ViewSetting : ViewBase
             {
                 // Each edit that leaves a number calls ChangeGem, so typing "12" calls it with 1
                 // and then with 12.
-                AssetMgr.Instance.ChangeGem(int.Parse(str));
+                AssetMgr.Instance.ChangeGem((int)float.Parse(str));
             }
         });
         Util.Get("node/node_develop/btn_Coin").AddListener(() =>
