@@ -167,7 +167,8 @@ public class ViewHome : ViewBase
     /// </summary>
     void ClickFly()
     {
-        // Taking the flyer hides it and restarts the 100 s countdown before the ad view opens.
+        // Taking the flyer stops its flight, hides it and restarts the 100 s countdown before the ad
+        // view opens.
         timer = 100;
         fly.transform.DOKill();
         fly.transform.localPosition = array_fly_pos[0];
