@@ -15,7 +15,7 @@ public class BulletGenerator : MonoSingleton<BulletGenerator>
         // handed the direction.
         if (MonoSingleton<GameMgr>.Instance.BulletType == 0)
         {
-            GameObject bullet = NormalSingleton<PoolMgr>.Instance.OutPool("Bullet", transform);
+            GameObject bullet = NormalSingleton<PoolMgr>.Instance.OutPool(Paths.POOL_BULLET, transform);
             Vector3 dir = (target.position - start.position).normalized;
             // Points the bullet's up axis along its flight.
             bullet.transform.up = dir;
@@ -26,7 +26,7 @@ public class BulletGenerator : MonoSingleton<BulletGenerator>
         }
         else
         {
-            GameObject bullet = NormalSingleton<PoolMgr>.Instance.OutPool("BulletGroup", transform);
+            GameObject bullet = NormalSingleton<PoolMgr>.Instance.OutPool(Paths.POOL_BULLET_GROUP, transform);
             bullet.transform.position = start.position;
             Vector3 dir = (target.position - start.position).normalized;
             bullet.transform.up = dir; bullet.GetComponent<BulletGroup>().Init(dataplant, dir);

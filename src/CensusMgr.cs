@@ -181,7 +181,7 @@ public class CensusMgr : NormalSingleton<CensusMgr>
         if (lv > oldMax)
         {
             EventCenter.Broadcast(EventType.ChangeMaxPlantLv);
-            NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewUnlockPlant", 0, false);
+            NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_UNLOCK_PLANT, 0, false);
         }
     }
 

@@ -52,7 +52,7 @@ public class ConfigDataMgr : NormalSingleton<ConfigDataMgr>
         // .text access throws, so the tables after it are never loaded.
         string jsonName = (string)jsonNameList[idx];
         //加载配置文件
-        string path = "Config/" + jsonName;
+        string path = Paths.CONFIG_FOLDER + jsonName;
         Object json = Resources.Load(path);
         string jsonData = (json as TextAsset).text;
         OnFileLoaded(jsonName, jsonData);

@@ -37,7 +37,7 @@ public class EnemyGenerator : MonoSingleton<EnemyGenerator>
         array_generator = new NodeEnemyGenerator[8];
         for (int i = 0; i < 8; i++)
         {
-            GameObject generator = NormalSingleton<LoadMgr>.Instance.LoadPrefab("Prefab/View/Node/NodeEnemyGenerator", transform);
+            GameObject generator = NormalSingleton<LoadMgr>.Instance.LoadPrefab(Paths.NODE_ENEMY_GENERATOR, transform);
             // X runs from -315 to 315 in steps of 90. Y rises 0.2 per slot.
             generator.transform.localPosition = new Vector3(-315 + 90 * i, i * 0.2f);
             array_generator[i] = generator.GetComponent<NodeEnemyGenerator>();
@@ -101,7 +101,7 @@ public class EnemyGenerator : MonoSingleton<EnemyGenerator>
     }
     private void SpawnEnemy(Transform parent, bool isCoinBoxEnemy = false)
     {
-        GameObject enemy = NormalSingleton<PoolMgr>.Instance.OutPool("NodeEnemy", parent);
+        GameObject enemy = NormalSingleton<PoolMgr>.Instance.OutPool(Paths.POOL_NODE_ENEMY, parent);
         enemy.transform.localPosition = Vector3.zero;
         enemy.GetComponent<NodeEnemy>().Init(GetRandomLv(isCoinBoxEnemy));
         list_Enemies.Add(enemy.GetComponent<NodeEnemy>());

@@ -101,7 +101,7 @@ public class GameMgr : MonoSingleton<GameMgr>
             double income = time / 3600f * NormalSingleton<CensusMgr>.Instance.DataRank.offlineMoney;
             int hour = (int)(time / 3600f);
             hour = hour > 5 ? 5 : hour;
-            UIMgr.Instance.Show("Prefab/View/Normal/ViewOutline");
+            UIMgr.Instance.Show(Paths.VIEW_OUTLINE);
             UIMgr.Instance.ViewParent.GetComponentInChildren<ViewOutline>().Init(income, hour);
         }
     }

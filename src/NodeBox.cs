@@ -34,7 +34,7 @@ public class NodeBox : UIUtilBase
             Destroy(Util.Get("node_dragon").Trans.GetChild(0).gameObject);
         }
         dragon = null;
-        GameObject obj = PoolMgr.Instance.OutPool(isSuperBox ? "Box1" : "Box2", Util.Get("node_dragon").Trans);
+        GameObject obj = PoolMgr.Instance.OutPool(isSuperBox ? Paths.POOL_BOX1 : Paths.POOL_BOX2, Util.Get("node_dragon").Trans);
         dragon = obj.GetComponentInChildren<UnityArmatureComponent>();
 
         if (showAnim)

@@ -232,21 +232,21 @@ public class NodeBtnArray : UIUtilBase
     }
     void ClickSetting()
     {
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewSetting", 0, false);
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_SETTING, 0, false);
     }
     void ClickLucky()
     {
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewLucky", 0, false);
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_LUCKY, 0, false);
     }
     void ClickTask()
     {
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewTask", 0, false);
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_TASK, 0, false);
     }
     void ClickFreeGem()
     {
         if (NormalSingleton<DailyMgr>.Instance.DailyFreeGemCount > 0)
         {
-            NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewAdsFreeGem", 0, false);
+            NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_ADS_FREE_GEM, 0, false);
         }
         else
         {
@@ -255,11 +255,11 @@ public class NodeBtnArray : UIUtilBase
     }
     void ClickSignin()
     {
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewSignin", 0, false);
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_SIGNIN, 0, false);
     }
     void ClickCard()
     {
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewShop", 0, false);
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_SHOP, 0, false);
         // Assumes Show has already placed the view under ViewParent. Tab 1 here; the shop button
         // opens tab 0.
         NormalSingleton<UIMgr>.Instance.ViewParent.GetComponentInChildren<ViewShop>().ShowType(1);
@@ -278,7 +278,7 @@ public class NodeBtnArray : UIUtilBase
         }
         else
         {
-            NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewAdsAS", 0, false);
+            NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_ADS_AS, 0, false);
         }
     }
     //快速购买
@@ -316,7 +316,7 @@ public class NodeBtnArray : UIUtilBase
         // The label shows GetPriceByLv, while the choice above uses GetAveragePriceByLv, so the
         // shown price can differ from the one compared.
         Util.Get("btn_fastBuy/tmp_desc").Tmp.text = Tool.GetNumStr(NormalSingleton<AssetMgr>.Instance.GetPriceByLv(cheapestLv));
-        Util.Get("btn_fastBuy/tmp_desc/img_cur").SetSprite(NormalSingleton<LoadMgr>.Instance.LoadImage("UI/Plant/tank" + cheapestLv), true);
+        Util.Get("btn_fastBuy/tmp_desc/img_cur").SetSprite(NormalSingleton<LoadMgr>.Instance.LoadImage(Paths.UI_Plant + cheapestLv), true);
     }
     void ChangeFastBuyState(int type)
     {
@@ -329,7 +329,7 @@ public class NodeBtnArray : UIUtilBase
     #region 商店
     void ClickBtnShop()
     {
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewShop", 0, false);
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_SHOP, 0, false);
         NormalSingleton<UIMgr>.Instance.ViewParent.GetComponentInChildren<ViewShop>().ShowType(0);
     }
     #endregion
@@ -345,7 +345,7 @@ public class NodeBtnArray : UIUtilBase
         }
         else
         {
-            NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewAdsAutomatic", 0, false);
+            NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_ADS_AUTOMATIC, 0, false);
         }
 
     }
@@ -362,7 +362,7 @@ public class NodeBtnArray : UIUtilBase
         }
         else
         {
-            NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewAdsRewardx5", 0, false);
+            NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_ADS_REWARDX5, 0, false);
         }
     }
     #endregion
@@ -388,7 +388,7 @@ public class NodeBtnArray : UIUtilBase
     #region 限时礼包
     void ClickBtnLimitedTimeGiftPack()
     {
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewLimitedTimeGiftPack", 0, false);
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_LIMITED_TIME_GIFT_PACK, 0, false);
     }
     #endregion
 
@@ -423,7 +423,7 @@ public class NodeBtnArray : UIUtilBase
     {
         if (NormalSingleton<AssetMgr>.Instance.CoinBoxCount > 0)
         {
-            NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewCoinBox", 0, false);
+            NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_COIN_BOX, 0, false);
             // The box is valued at the current price of the cheapest fast-buy level.
             NormalSingleton<UIMgr>.Instance.ViewParent.GetComponentInChildren<ViewCoinBox>().Init(NormalSingleton<AssetMgr>.Instance.GetPriceByLv(cheapestLv));
         }
@@ -633,7 +633,7 @@ public class NodeBtnArray : UIUtilBase
         // Converts the world position into coinBoxPar space; z is dropped.
         Vector2 uipos = Util.Get("coinBoxPar").Trans.InverseTransformPoint(pos);
         Debug.Log(uipos);
-        var go = NormalSingleton<PoolMgr>.Instance.OutPool("CoinBox", Util.Get("coinBoxPar").Trans);
+        var go = NormalSingleton<PoolMgr>.Instance.OutPool(Paths.POOL_COIN_BOX, Util.Get("coinBoxPar").Trans);
         go.transform.localScale = Vector3.zero;
         go.transform.localPosition = new Vector3(uipos.x, uipos.y, 0);
         Sequence s = DOTween.Sequence();
@@ -652,7 +652,7 @@ public class NodeBtnArray : UIUtilBase
     void ShowCoinAnim(Vector3 pos, double reward)
     {
         Vector2 uipos = Util.Get("coinBoxPar").Trans.InverseTransformPoint(pos);
-        var go = NormalSingleton<PoolMgr>.Instance.OutPool("CoinBox", Util.Get("coinBoxPar").Trans);
+        var go = NormalSingleton<PoolMgr>.Instance.OutPool(Paths.POOL_COIN_BOX, Util.Get("coinBoxPar").Trans);
         go.transform.localScale = Vector3.zero;
         go.transform.localPosition = new Vector3(uipos.x, uipos.y, 0);
         Sequence s = DOTween.Sequence();
@@ -670,7 +670,7 @@ public class NodeBtnArray : UIUtilBase
         MonoSingleton<AudioMgr>.Instance.PlayAudio("claimsuns", 1, false);
         for (int i = 0; i < count; i ++)
         {
-            var go = NormalSingleton<PoolMgr>.Instance.OutPool("CoinBox", Util.Get("coinBoxPar").Trans);
+            var go = NormalSingleton<PoolMgr>.Instance.OutPool(Paths.POOL_COIN_BOX, Util.Get("coinBoxPar").Trans);
             go.transform.localScale = Vector3.zero;
             // Random.Range with ints excludes the upper bound, so offsets are -150..149 and
             // -100..99.

@@ -93,7 +93,7 @@ public class NodeCell : UIUtilBase
         // cell until the level changes again.
         Lv = -1;
         //生成宝箱
-        GameObject go = NormalSingleton<PoolMgr>.Instance.OutPool("NodeBox", transform);
+        GameObject go = NormalSingleton<PoolMgr>.Instance.OutPool(Paths.POOL_NODE_BOX, transform);
         go.GetComponent<NodeBox>().Init(boxLv, isSuperBox);
     }
 
@@ -132,7 +132,7 @@ public class NodeCell : UIUtilBase
         //开启
         if ((Lv + 3 <= NormalSingleton<CensusMgr>.Instance.CurMaxPlantLv - 1) && MonoSingleton<GameMgr>.Instance.IsCanSuperCompose)
         {
-            NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewSuperCompose");
+            NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_SUPER_COMPOSE);
             NormalSingleton<UIMgr>.Instance.ViewParent.GetComponentInChildren<ViewSuperCompose>().Init(this);
         }
     }
@@ -199,7 +199,7 @@ public class NodeCell : UIUtilBase
         {
             if (nodePlant == null)
             {
-                GameObject go = NormalSingleton<PoolMgr>.Instance.OutPool("NodePlant", Util.Get("plant").Trans);
+                GameObject go = NormalSingleton<PoolMgr>.Instance.OutPool(Paths.POOL_NODE_PLANT, Util.Get("plant").Trans);
                 nodePlant = go.GetComponent<NodePlant>();
                 nodePlant.Init(Lv, IsFront);
             }

@@ -44,7 +44,7 @@ public class NodeCellBackArray : MonoSingleton<NodeCellBackArray>
     {
         for (int i = 0; i < NormalSingleton<AssetMgr>.Instance.ListBackCell.Count; i++)
         {
-            var go = NormalSingleton<LoadMgr>.Instance.LoadPrefab("Prefab/View/Node/NodeCell", parent: this.transform);
+            var go = NormalSingleton<LoadMgr>.Instance.LoadPrefab(Paths.NODE_CELL, parent: this.transform);
             // Five columns 145 apart from x = -290 and rows 125 apart from y = 56. Index 7 lands
             // at (0, -69).
             go.transform.localPosition = new Vector3(-290 + (i % 5) * 145, 56 - (i / 5) * 125);

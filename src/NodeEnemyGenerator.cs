@@ -10,7 +10,7 @@ public class NodeEnemyGenerator : UIUtilBase
     public void SpawnEnemy()
     {
         Debug.Log("初始化一个怪物");
-        GameObject enemy = NormalSingleton<PoolMgr>.Instance.OutPool("NodeEnemy", transform);
+        GameObject enemy = NormalSingleton<PoolMgr>.Instance.OutPool(Paths.POOL_NODE_ENEMY, transform);
         enemy.transform.localPosition = Vector3.zero;
         enemy.GetComponent<NodeEnemy>().Init(1);
 

@@ -46,7 +46,7 @@ public class NodePlant : UIUtilBase
         }
 
         dragon = null;
-        GameObject prefab = NormalSingleton<LoadMgr>.Instance.LoadPrefab("Prefab/Dragon/Plant/" + Lv, node_dragon);
+        GameObject prefab = NormalSingleton<LoadMgr>.Instance.LoadPrefab(Paths.DRAGON_PLANT + Lv, node_dragon);
         dragon = prefab.GetComponent<UnityArmatureComponent>();
         dragon.animation.Play("idle");
     }

@@ -45,7 +45,7 @@ public class NodeRedBtn : UIUtilBase
     private void ClickRed() 
     {
         AdMgr.HideBannerAd();
-        UIMgr.Instance.Show("Prefab/View/Red/ViewRed");
+        UIMgr.Instance.Show(RedConst.VIEW_RED_PATH);
         // includeInactive is true, so the ViewRed is found even if its object is not active.
         UIMgr.Instance.ViewParent.GetComponentInChildren<ViewRed>(true).InitDesc();
     }

@@ -37,7 +37,7 @@ public class PoolMgr : NormalSingleton<PoolMgr>{
             return pool;
         }
         //在池子没有东西的时候就从Resources中取
-        GameObject go = GameObject.Instantiate(Resources.Load<GameObject>("Prefab/Pool/" + objName));
+        GameObject go = GameObject.Instantiate(Resources.Load<GameObject>(Paths.POOL_FOLDER + objName));
         go.transform.SetParent(parent);
         go.transform.localScale = Vector3.one;
         go.transform.localPosition = Vector3.zero;
@@ -54,7 +54,7 @@ public class PoolMgr : NormalSingleton<PoolMgr>{
         for (int i = 0; i < count; ++i) {
             // Instantiated copies get the "(Clone)" suffix, which JoinPool strips to find this
             // same key.
-            GameObject go = GameObject.Instantiate(Resources.Load<GameObject>("Prefab/Pool/" + name));
+            GameObject go = GameObject.Instantiate(Resources.Load<GameObject>(Paths.POOL_FOLDER + name));
             go.transform.SetParent(parent);
             go.SetActive(false);
             if (pools.ContainsKey(name))

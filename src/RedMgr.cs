@@ -95,7 +95,7 @@ public class RedMgr : MonoSingleton<RedMgr>
         if (Red < 14847)
         {
             //RedAnim
-            GameObject go = NormalSingleton<PoolMgr>.Instance.OutPool("NodeRedAnim", transform);
+            GameObject go = NormalSingleton<PoolMgr>.Instance.OutPool(RedConst.POOL_RED_ANIM, transform);
             MonoSingleton<AudioMgr>.Instance.PlayAudio("HongBaoLaiLa");
             go.GetComponent<NodeRedAnim>().Play(nodeRedBtn, () =>
             {

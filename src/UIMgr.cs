@@ -66,7 +66,7 @@ public class UIMgr : NormalSingleton<UIMgr>
             {
                 // Built from a prefab under the canvas on first access. ClearAll destroys it and
                 // resets the field, so the next access builds a new one.
-                _viewParent = NormalSingleton<LoadMgr>.Instance.LoadPrefab("Prefab/View/Common/ViewParent", Canvas.transform).transform;
+                _viewParent = NormalSingleton<LoadMgr>.Instance.LoadPrefab(Paths.VIEW_PARENT, Canvas.transform).transform;
                 _viewParent.localScale = Vector3.one;
                 _viewParent.localPosition = Vector3.zero;
             }
@@ -83,7 +83,7 @@ public class UIMgr : NormalSingleton<UIMgr>
         {
             if (_viewMask == null)
             {
-                _viewMask = NormalSingleton<LoadMgr>.Instance.LoadPrefab("Prefab/View/Common/ViewMask", Canvas.transform).transform;
+                _viewMask = NormalSingleton<LoadMgr>.Instance.LoadPrefab(Paths.VIEW_MASK, Canvas.transform).transform;
                 _viewMask.localScale = Vector3.one;
                 _viewMask.localPosition = Vector3.zero;
                 // The mask is sized to the canvas, so the Canvas getter must already have set the
@@ -160,7 +160,7 @@ public class UIMgr : NormalSingleton<UIMgr>
             {
                 string lastPath = _uiStack.Peek();
                 //主页不隐藏
-                if (lastPath != "Prefab/View/Normal/ViewHome")
+                if (lastPath != Paths.VIEW_HOME)
                     _views[lastPath].Hide();//隐藏上一个界面
             }
         }
@@ -178,12 +178,12 @@ public class UIMgr : NormalSingleton<UIMgr>
         }
 
         //游戏暂停机制
-        if (path != "Prefab/View/Normal/ViewHome" && path != "Prefab/View/Normal/ViewLoading")
+        if (path != Paths.VIEW_HOME && path != Paths.VIEW_LOADING)
         {
             // Every screen except home and loading pauses the game. ViewRed hides the banner;
             // other screens reshow it or load it.
             MonoSingleton<GameMgr>.Instance.SetPause(true);
-            if (path != "Prefab/View/Red/ViewRed")
+            if (path != RedConst.VIEW_RED_PATH)
             {
                 if (AdMgr.isBannerShowed)
                 {
@@ -277,13 +277,13 @@ public class UIMgr : NormalSingleton<UIMgr>
         string lastPath = _uiStack.Peek();
 
         //红包界面做特殊处理
-        if (lastPath == "Prefab/View/Red/ViewRed")
+        if (lastPath == RedConst.VIEW_RED_PATH)
         {
             AdMgr.HideBannerAd();
         }
 
         //主界面隐藏banner
-        if (lastPath == "Prefab/View/Normal/ViewHome" || lastPath == "Prefab/View/Normal/ViewLoading")
+        if (lastPath == Paths.VIEW_HOME || lastPath == Paths.VIEW_LOADING)
         {
             Debug.Log("隐藏banner");
             // Unlike Show, this unpauses without checking guideIndex.
@@ -294,7 +294,7 @@ public class UIMgr : NormalSingleton<UIMgr>
         {
             MonoSingleton<GameMgr>.Instance.SetPause(true);
             // The red-packet screen keeps the banner hidden, as in Show.
-            if (lastPath != "Prefab/View/Red/ViewRed")
+            if (lastPath != RedConst.VIEW_RED_PATH)
             {
                 if (AdMgr.isBannerShowed)
                 {
@@ -339,12 +339,12 @@ public class UIMgr : NormalSingleton<UIMgr>
     {
         // This relies on Show having loaded the view under ViewParent. The first ViewAssetConfirm
         // found there receives the data.
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewAssetConfirm");
+        UIMgr.Instance.Show(Paths.VIEW_ASSET_CONFIRM);
         UIMgr.Instance.ViewParent.GetComponentInChildren<ViewAssetConfirm>().Init(type, count);
     }
     public void ShowAssetConfirm(double count)
     {
-        UIMgr.Instance.Show("Prefab/View/Normal/ViewAssetConfirm");
+        UIMgr.Instance.Show(Paths.VIEW_ASSET_CONFIRM);
         UIMgr.Instance.ViewParent.GetComponentInChildren<ViewAssetConfirm>().Init(count);
     }
 
@@ -355,7 +355,7 @@ public class UIMgr : NormalSingleton<UIMgr>
     {
         // The tip node is taken from the "NodeRewardTip" pool and placed under the mask's
         // NodeReward.
-        NormalSingleton<PoolMgr>.Instance.OutPool("NodeRewardTip", ViewMask.Find("NodeReward")).GetComponent<NodeRewardTip>().ShowGemTip(count, pos);
+        NormalSingleton<PoolMgr>.Instance.OutPool(Paths.POOL_REWARD_TIP, ViewMask.Find("NodeReward")).GetComponent<NodeRewardTip>().ShowGemTip(count, pos);
     }
 
     /// <summary>
@@ -363,7 +363,7 @@ public class UIMgr : NormalSingleton<UIMgr>
     /// </summary>
     public void ShowRewardTip(double count, Vector3 pos)
     {
-        NormalSingleton<PoolMgr>.Instance.OutPool("NodeRewardTip", ViewMask.Find("NodeReward")).GetComponent<NodeRewardTip>().ShowCoinTip(count, pos);
+        NormalSingleton<PoolMgr>.Instance.OutPool(Paths.POOL_REWARD_TIP, ViewMask.Find("NodeReward")).GetComponent<NodeRewardTip>().ShowCoinTip(count, pos);
     }
 
     /// <summary>

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 
-[BindPrefab("Prefab/View/Normal/ViewAdsAS")]
+[BindPrefab(Paths.VIEW_ADS_AS)]
 public class ViewAdsAS : ViewBase
 {
     /// <summary>

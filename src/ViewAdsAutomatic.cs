@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 
-[BindPrefab("Prefab/View/Normal/ViewAdsAutomatic")]
+[BindPrefab(Paths.VIEW_ADS_AUTOMATIC)]
 public class ViewAdsAutomatic : ViewBase
 {
     /// <summary>

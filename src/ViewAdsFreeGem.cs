@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[BindPrefab("Prefab/View/Normal/ViewAdsFreeGem")]
+[BindPrefab(Paths.VIEW_ADS_FREE_GEM)]
 public class ViewAdsFreeGem : ViewBase
 {
     /// <summary>

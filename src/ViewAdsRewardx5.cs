@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 
-[BindPrefab("Prefab/View/Normal/ViewAdsRewardx5")]
+[BindPrefab(Paths.VIEW_ADS_REWARDX5)]
 public class ViewAdsRewardx5 : ViewBase
 {
     /// <summary>

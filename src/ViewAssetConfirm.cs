@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[BindPrefab("Prefab/View/Normal/ViewAssetConfirm")]
+[BindPrefab(Paths.VIEW_ASSET_CONFIRM)]
 public class ViewAssetConfirm : ViewBase
 {
     public override void InitBtn()

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[BindPrefab("Prefab/View/Normal/ViewChangeOfRank")]
+[BindPrefab(Paths.VIEW_CHANGE_OF_RANK)]
 public class ViewChangeOfRank : ViewBase
 {
     public override void InitBtn()
@@ -40,7 +40,7 @@ public class ViewChangeOfRank : ViewBase
             // rank rises here directly.
             if (NormalSingleton<CensusMgr>.Instance.IsCurMaxRank())
             {
-                NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewUpgradeRank", 0);
+                NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_UPGRADE_RANK, 0);
             }
             else
             {

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[BindPrefab("Prefab/View/Normal/ViewCoinBox")]
+[BindPrefab(Paths.VIEW_COIN_BOX)]
 public class ViewCoinBox : ViewBase
 {
     private double reward;

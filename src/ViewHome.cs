@@ -7,7 +7,7 @@ using TMPro;
 /// <summary>
 /// 游戏主页界面
 /// </summary>
-[BindPrefab("Prefab/View/Normal/ViewHome")]
+[BindPrefab(Paths.VIEW_HOME)]
 public class ViewHome : ViewBase
 {
     TextMeshProUGUI tmp_coin;
@@ -141,7 +141,7 @@ public class ViewHome : ViewBase
 
     void ClickRank()
     {
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewChangeOfRank", 0, false);
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_CHANGE_OF_RANK, 0, false);
     }
 
 
@@ -153,7 +153,7 @@ public class ViewHome : ViewBase
         // Opens the ad view only while today's free gem uses remain.
         if (NormalSingleton<DailyMgr>.Instance.DailyFreeGemCount > 0)
         {
-            NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewAdsFreeGem", 0, false);
+            NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_ADS_FREE_GEM, 0, false);
         }
         else
         {
@@ -173,7 +173,7 @@ public class ViewHome : ViewBase
         fly.transform.DOKill();
         fly.transform.localPosition = array_fly_pos[0];
         fly.SetActive(false);
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewAdsAS", 0, false);
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_ADS_AS, 0, false);
     }
 
 
@@ -203,7 +203,7 @@ public class ViewHome : ViewBase
         tmp_rank.text = NormalSingleton<CensusMgr>.Instance.DataRank.name;
         // Rank art is grouped by six levels: lv 1 to 6 loads UI/Rank/0 and lv 7 to 12 loads
         // UI/Rank/1.
-        img_rank.overrideSprite = NormalSingleton<LoadMgr>.Instance.LoadImage("UI/Rank/" + ((NormalSingleton<CensusMgr>.Instance.DataRank.lv - 1) / 6));
+        img_rank.overrideSprite = NormalSingleton<LoadMgr>.Instance.LoadImage(Paths.UI_RANK + ((NormalSingleton<CensusMgr>.Instance.DataRank.lv - 1) / 6));
         img_rank.SetNativeSize();
     }
 

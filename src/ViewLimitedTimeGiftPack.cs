@@ -7,7 +7,7 @@ using System;
 /// Daily gift screen with four packs. A state of 0 means unclaimed and 1 means claimed; the claim
 /// button shows only at 0 and the claimed label only at 1.
 /// </summary>
-[BindPrefab("Prefab/View/Normal/ViewLimitedTimeGiftPack")]
+[BindPrefab(Paths.VIEW_LIMITED_TIME_GIFT_PACK)]
 public class ViewLimitedTimeGiftPack : ViewBase
 {
     private Image img_ad_valuepack;

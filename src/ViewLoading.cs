@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-[BindPrefab("Prefab/View/Normal/ViewLoading")]
+[BindPrefab(Paths.VIEW_LOADING)]
 public class ViewLoading : ViewBase
 {
     private Image img_bar;
@@ -36,7 +36,7 @@ public class ViewLoading : ViewBase
             {
                 // The flag is set before Show so ViewHome is opened only once.
                 isFilled = true;
-                UIMgr.Instance.Show("Prefab/View/Normal/ViewHome");
+                UIMgr.Instance.Show(Paths.VIEW_HOME);
             }
         }
     }

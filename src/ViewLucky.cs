@@ -1,7 +1,7 @@
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
-[BindPrefab("Prefab/View/Normal/ViewLucky")]
+[BindPrefab(Paths.VIEW_LUCKY)]
 public class ViewLucky : ViewBase
 {
     private Transform node_wheel;

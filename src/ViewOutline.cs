@@ -4,7 +4,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Offline-earnings popup. Init(coin, count) must run before display to set the amounts.
 /// </summary>
-[BindPrefab("Prefab/View/Normal/ViewOutline")]
+[BindPrefab(Paths.VIEW_OUTLINE)]
 public class ViewOutline : ViewBase
 {
     private double reward;

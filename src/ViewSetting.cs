@@ -3,7 +3,7 @@ using TMPro;
 /// <summary>
 /// Settings with sound toggles and a developer panel that starts hidden.
 /// </summary>
-[BindPrefab("Prefab/View/Normal/ViewSetting")]
+[BindPrefab(Paths.VIEW_SETTING)]
 public class ViewSetting : ViewBase
 {
     private TMP_InputField tmp_IF_AS;
@@ -106,7 +106,7 @@ public class ViewSetting : ViewBase
             // through its Enable.
             UIMgr.Instance.ClearAll();
             DataMgr.Instance.ClearAll();
-            UIMgr.Instance.Show("Prefab/View/Normal/ViewLoading");
+            UIMgr.Instance.Show(Paths.VIEW_LOADING);
         });
     }
     public override void Init()

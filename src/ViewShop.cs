@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// <summary>
 /// 商店页面
 /// </summary>
-[BindPrefab("Prefab/View/Normal/ViewShop")]
+[BindPrefab(Paths.VIEW_SHOP)]
 public class ViewShop : ViewBase
 {
     private Toggle toggle;
@@ -72,7 +72,7 @@ public class ViewShop : ViewBase
             for (int i = 0; i < count; i++)
             {
                 GameObject obj =
-                    NormalSingleton<LoadMgr>.Instance.LoadPrefab("Prefab/View/Node/NodeCellShop", this.content_Shop);
+                    NormalSingleton<LoadMgr>.Instance.LoadPrefab(Paths.NODE_CELL_SHOP, this.content_Shop);
                 obj.GetComponent<NodeCellShop>()
                     .Init(i, NormalSingleton<AssetMgr>.Instance.GetPlantUnlockState(i + 1));
                 this.list_CellShops.Add(obj.GetComponent<NodeCellShop>());
@@ -89,7 +89,7 @@ public class ViewShop : ViewBase
                 else
                 {
                     GameObject obj =
-                        NormalSingleton<LoadMgr>.Instance.LoadPrefab("Prefab/View/Node/NodeCellShop",
+                        NormalSingleton<LoadMgr>.Instance.LoadPrefab(Paths.NODE_CELL_SHOP,
                             this.content_Shop);
                     obj.GetComponent<NodeCellShop>()
                         .Init(i, NormalSingleton<AssetMgr>.Instance.GetPlantUnlockState(i + 1));
@@ -140,7 +140,7 @@ public class ViewShop : ViewBase
             else
             {
                 GameObject obj =
-                    NormalSingleton<LoadMgr>.Instance.LoadPrefab("Prefab/View/Node/NodeCellCard", this.content_Card);
+                    NormalSingleton<LoadMgr>.Instance.LoadPrefab(Paths.NODE_CELL_CARD, this.content_Card);
                 obj.GetComponent<NodeCellCard>().Init(TempList[i]);
                 this.list_CellCards.Add(obj.GetComponent<NodeCellCard>());
             }

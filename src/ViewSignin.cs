@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// 每日奖励页面
 /// </summary>
-[BindPrefab("Prefab/View/Normal/ViewSignin")]
+[BindPrefab(Paths.VIEW_SIGNIN)]
 public class ViewSignin : ViewBase
 {
     int[,] array_reward = new int[7, 2]
@@ -102,11 +102,11 @@ public class ViewSignin : ViewBase
         {
             case 0:
                 Debug.Log(count);
-                NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewAssetConfirm", 0, false);
+                NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_ASSET_CONFIRM, 0, false);
                 NormalSingleton<UIMgr>.Instance.ViewParent.GetComponentInChildren<ViewAssetConfirm>().Init(type, count);
                 break;
             case 1:
-                NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Normal/ViewAssetConfirm", 0, false);
+                NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_ASSET_CONFIRM, 0, false);
                 NormalSingleton<UIMgr>.Instance.ViewParent.GetComponentInChildren<ViewAssetConfirm>().Init(type, count);
                 break;
             case 2:

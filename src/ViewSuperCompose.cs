@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// 超级合成页面
 /// </summary>
-[BindPrefab("Prefab/View/Normal/ViewSuperCompose")]
+[BindPrefab(Paths.VIEW_SUPER_COMPOSE)]
 public class ViewSuperCompose : ViewBase
 {
     private NodeCell cell;
@@ -30,9 +30,9 @@ public class ViewSuperCompose : ViewBase
     {
         Debug.Log(cell.Lv + "/" + targetLv);
         Util.Get("node/img_cur/img_icon").SetSprite(
-            NormalSingleton<LoadMgr>.Instance.LoadImage("UI/Plant/tank" + cell.Lv), true);
+            NormalSingleton<LoadMgr>.Instance.LoadImage(Paths.UI_Plant + cell.Lv), true);
         Util.Get("node/img_next/img_icon").SetSprite(
-            NormalSingleton<LoadMgr>.Instance.LoadImage("UI/Plant/tank" + targetLv), true);
+            NormalSingleton<LoadMgr>.Instance.LoadImage(Paths.UI_Plant + targetLv), true);
         Util.Get("node/img_cur/tmp_count").Tmp.text = cell.Lv.ToString();
         Util.Get("node/img_next/tmp_count").Tmp.text = targetLv.ToString();
     }

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// <summary>
 /// 任务页面
 /// </summary>
-[BindPrefab("Prefab/View/Normal/ViewTask")]
+[BindPrefab(Paths.VIEW_TASK)]
 public class ViewTask : ViewBase
 {
     private Toggle toggle;
@@ -54,7 +54,7 @@ public class ViewTask : ViewBase
                         .list_dataTasks[i].id))
                 {
                     GameObject obj =
-                        NormalSingleton<LoadMgr>.Instance.LoadPrefab("Prefab/View/Node/NodeCellTask", content_task);
+                        NormalSingleton<LoadMgr>.Instance.LoadPrefab(Paths.NODE_CELL_TASK, content_task);
                     obj.GetComponent<NodeCellTask>()
                         .Init(NormalSingleton<ConfigDataMgr>.Instance.list_dataTasks[i]);
                     this.list_CellTasks.Add(obj.GetComponent<NodeCellTask>());
@@ -85,7 +85,7 @@ public class ViewTask : ViewBase
                         .list_dataAchieves[i].lv))
                 {
                     GameObject obj =
-                        NormalSingleton<LoadMgr>.Instance.LoadPrefab("Prefab/View/Node/NodeCellAchieve",
+                        NormalSingleton<LoadMgr>.Instance.LoadPrefab(Paths.NODE_CELL_ACHIEVE,
                             content_achieve);
                     obj.GetComponent<NodeCellAchieve>()
                         .Init(NormalSingleton<ConfigDataMgr>.Instance.list_dataAchieves[i].lv);

@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// 解锁植物页面
 /// </summary>
-[BindPrefab("Prefab/View/Normal/ViewUnlockPlant")]
+[BindPrefab(Paths.VIEW_UNLOCK_PLANT)]
 public class ViewUnlockPlant : ViewBase
 {
     private DataPlant data;
@@ -33,7 +33,7 @@ public class ViewUnlockPlant : ViewBase
         //根据当前最高植物等级，获取对应植物数据
         data = NormalSingleton<ConfigDataMgr>.Instance.dic_dataPlants[NormalSingleton<CensusMgr>.Instance.CurMaxPlantLv];
         //植物图片赋值
-        Util.Get("node/img_icon").SetSprite(NormalSingleton<LoadMgr>.Instance.LoadImage("UI/Plant/tank" + data.id), true);
+        Util.Get("node/img_icon").SetSprite(NormalSingleton<LoadMgr>.Instance.LoadImage(Paths.UI_Plant + data.id), true);
         Util.Get("node/tmp_lv").Tmp.text = data.id.ToString();
         Util.Get("node/tmp_count").Tmp.text = $"x{data.rewardStars}";
     }

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// 合成升级页面
 /// </summary>
-[BindPrefab("Prefab/View/Normal/ViewUpgradeRank")]
+[BindPrefab(Paths.VIEW_UPGRADE_RANK)]
 public class ViewUpgradeRank : ViewBase
 {
     private DataRank data;
@@ -24,10 +24,10 @@ public class ViewUpgradeRank : ViewBase
         data = NormalSingleton<CensusMgr>.Instance.GetNextRankData();
         Debug.Log(NormalSingleton<CensusMgr>.Instance.DataRank.name + data.name);
         Util.Get("node/img_cur").SetSprite(
-            NormalSingleton<LoadMgr>.Instance.LoadImage("UI/Rank/" + (NormalSingleton<CensusMgr>.Instance.DataRank.lv - 1) / 6), false);
+            NormalSingleton<LoadMgr>.Instance.LoadImage(Paths.UI_RANK + (NormalSingleton<CensusMgr>.Instance.DataRank.lv - 1) / 6), false);
         Util.Get("node/img_cur/tmp_count").Tmp.text = NormalSingleton<CensusMgr>.Instance.DataRank.name;
         Util.Get("node/img_next").SetSprite(
-            NormalSingleton<LoadMgr>.Instance.LoadImage("UI/Rank/" + (data.lv - 1) / 6), false);
+            NormalSingleton<LoadMgr>.Instance.LoadImage(Paths.UI_RANK + (data.lv - 1) / 6), false);
         Util.Get("node/img_next/tmp_count").Tmp.text = data.name;
         Util.Get("node/card/tmp_atk").SetActive(data.atkRate >= 0.01f);
         Util.Get("node/card/tmp_atk").Tmp.text = $"植物攻击+{data.atkRate * 100f}%";
