@@ -86,14 +86,14 @@ public class GameMgr : MonoSingleton<GameMgr>
     /// </summary>
     private void CheckOutLine()
     {
-        int guideIndex = NormalSingleton<DataMgr>.Instance.Get<int>("guideIndex");
+        int guideIndex = NormalSingleton<DataMgr>.Instance.Get<int>(KeyConst.GUIDE_INDEX);
         if (guideIndex < 6)
         {
             return;
         }
-        int time = Tool.GetCurTime() - NormalSingleton<DataMgr>.Instance.Get<int>("timer_exit");
+        int time = Tool.GetCurTime() - NormalSingleton<DataMgr>.Instance.Get<int>(KeyConst.TIMER_EXIT);
 
-        NormalSingleton<DataMgr>.Instance.Set<int>("timer_exit", Tool.GetCurTime());
+        NormalSingleton<DataMgr>.Instance.Set<int>(KeyConst.TIMER_EXIT, Tool.GetCurTime());
         Debug.Log(time);
         if (time >= 60)
         {
@@ -162,7 +162,7 @@ public class GameMgr : MonoSingleton<GameMgr>
         if (timer_exit >= 10)
         {
             timer_exit = 0;
-            NormalSingleton<DataMgr>.Instance.Set<int>("timer_exit", Tool.GetCurTime());
+            NormalSingleton<DataMgr>.Instance.Set<int>(KeyConst.TIMER_EXIT, Tool.GetCurTime());
         }
     }
     int loginTime;
@@ -171,10 +171,10 @@ public class GameMgr : MonoSingleton<GameMgr>
         if (pause)
         {
             int durTime = Tool.GetCurTime() - loginTime;
-            NormalSingleton<DataMgr>.Instance.Set<int>("durTime", NormalSingleton<DataMgr>.Instance.Get<int>("durTime") + durTime);
+            NormalSingleton<DataMgr>.Instance.Set<int>(KeyConst.DUR_TIME, NormalSingleton<DataMgr>.Instance.Get<int>(KeyConst.DUR_TIME) + durTime);
             StartCoroutine("RequestPing");
             Debug.Log("进入后台_pause");
-            NormalSingleton<DataMgr>.Instance.Set<int>("timer_backGround", Tool.GetCurTime());
+            NormalSingleton<DataMgr>.Instance.Set<int>(KeyConst.TIMER_BACKGROUND, Tool.GetCurTime());
             TalkingDataPlugin.SessionStoped();
         }
         else
@@ -182,7 +182,7 @@ public class GameMgr : MonoSingleton<GameMgr>
             timer_exit = 0;
             loginTime = Tool.GetCurTime();
             NormalSingleton<DailyMgr>.Instance.ChangeTSLogin();
-            if (Tool.GetCurTime() - NormalSingleton<DataMgr>.Instance.Get<int>("timer_backGround") >= 90)
+            if (Tool.GetCurTime() - NormalSingleton<DataMgr>.Instance.Get<int>(KeyConst.TIMER_BACKGROUND) >= 90)
             {
                 AdMgr.ShowKaiPing();
             }
@@ -259,10 +259,10 @@ public class GameMgr : MonoSingleton<GameMgr>
         int level = NormalSingleton<CensusMgr>.Instance.CurMaxPlantLv;
         int adv = AdMgr.GetSumRewardAdCount();
         int ins = AdMgr.GetSumInterAdCount();
-        int turn = NormalSingleton<DataMgr>.Instance.Get<int>("sumTurnTableCount");
+        int turn = NormalSingleton<DataMgr>.Instance.Get<int>(KeyConst.COUNT_SUM_TURNTABLE);
         int mm = MonoSingleton<RedMgr>.Instance.Red;
-        int durdt = NormalSingleton<DataMgr>.Instance.Get<int>("sumLoginDayCount");
-        int durtime = NormalSingleton<DataMgr>.Instance.Get<int>("durTime");
+        int durdt = NormalSingleton<DataMgr>.Instance.Get<int>(KeyConst.COUNT_SUM_LOGIN_DAY);
+        int durtime = NormalSingleton<DataMgr>.Instance.Get<int>(KeyConst.DUR_TIME);
         string channel = "tt";
 
         int diamond = NormalSingleton<AssetMgr>.Instance.Gem;

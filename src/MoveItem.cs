@@ -58,10 +58,10 @@ public class MoveItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
                 targetCell.MoveChange(curCell.Lv);
                 curCell.MoveChange(0);
                 // Guide step 3 advances on a plain move, while step 2 advances on a merge below.
-                if (DataMgr.Instance.Get<int>("guideIndex") == 3)
+                if (DataMgr.Instance.Get<int>(KeyConst.GUIDE_INDEX) == 3)
                 {
-                    int index = DataMgr.Instance.Get<int>("guideIndex");
-                    DataMgr.Instance.Set("guideIndex", index + 1);
+                    int index = DataMgr.Instance.Get<int>(KeyConst.GUIDE_INDEX);
+                    DataMgr.Instance.Set(KeyConst.GUIDE_INDEX, index + 1);
                     EventCenter.Broadcast(EventType.GUIDE_INDEX_CHANGE);
                 }
                 break;
@@ -88,10 +88,10 @@ public class MoveItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
                     Debug.Log("合成等级" + temp);
                     targetCell.ComposeChange();
                     curCell.MoveChange(0);
-                    if (DataMgr.Instance.Get<int>("guideIndex") == 2)
+                    if (DataMgr.Instance.Get<int>(KeyConst.GUIDE_INDEX) == 2)
                     {
-                        int index = DataMgr.Instance.Get<int>("guideIndex");
-                        DataMgr.Instance.Set("guideIndex", index + 1);
+                        int index = DataMgr.Instance.Get<int>(KeyConst.GUIDE_INDEX);
+                        DataMgr.Instance.Set(KeyConst.GUIDE_INDEX, index + 1);
                         EventCenter.Broadcast(EventType.GUIDE_INDEX_CHANGE);
                     }
                 }
@@ -116,12 +116,12 @@ public class MoveItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 
     public void OnBeginDrag(PointerEventData eventData)
     {
-        Debug.Log("开始拖拽" + DataMgr.Instance.Get<int>("guideIndex"));
+        Debug.Log("开始拖拽" + DataMgr.Instance.Get<int>(KeyConst.GUIDE_INDEX));
         curCell = GetComponentInParent<NodeCell>();
         originalSlot = GetComponent<Transform>().parent;
         // During guide step 2, only the back-row cell at index 0 can be dragged. Other cells
         // return before isDragging is set, so their drop does nothing.
-        if (DataMgr.Instance.Get<int>("guideIndex") == 2)
+        if (DataMgr.Instance.Get<int>(KeyConst.GUIDE_INDEX) == 2)
         {
             if (curCell.Index != 0 || curCell.IsFront) return;
         }
@@ -140,7 +140,7 @@ public class MoveItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 
     public void OnDrag(PointerEventData eventData)
     {
-        if (DataMgr.Instance.Get<int>("guideIndex") == 2)
+        if (DataMgr.Instance.Get<int>(KeyConst.GUIDE_INDEX) == 2)
         {
             if (curCell.Index != 0 || curCell.IsFront) return;
         }

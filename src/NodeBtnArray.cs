@@ -284,12 +284,12 @@ public class NodeBtnArray : UIUtilBase
     //快速购买
     void ClickBtnFastBuy()
     {
-        int guideIndex = NormalSingleton<DataMgr>.Instance.Get<int>("guideIndex");
+        int guideIndex = NormalSingleton<DataMgr>.Instance.Get<int>(KeyConst.GUIDE_INDEX);
         // Guide steps 0, 1, 4 and 5 advance by one on a fast buy. The purchase happens at every
         // step.
         if (guideIndex == 0 || guideIndex == 1 || guideIndex == 4 || guideIndex == 5)
         {
-            NormalSingleton<DataMgr>.Instance.Set<int>("guideIndex", guideIndex + 1);
+            NormalSingleton<DataMgr>.Instance.Set<int>(KeyConst.GUIDE_INDEX, guideIndex + 1);
             EventCenter.Broadcast(EventType.GUIDE_INDEX_CHANGE);
         }
         MonoSingleton<NodeCellBackArray>.Instance.BuyPlant(cheapestLv);

@@ -103,10 +103,10 @@ public class NodeCell : UIUtilBase
     /// <param name="cellLv"></param>
     public void MoveChange(int cellLv)
     {
-        if (IsFront && NormalSingleton<DataMgr>.Instance.Get<int>("3_move") == 0)
+        if (IsFront && NormalSingleton<DataMgr>.Instance.Get<int>(KeyConst.GUIDE3_MOVE_PLANT) == 0)
         {
             UMMgr.UMEvent("guide", "3_move");
-            NormalSingleton<DataMgr>.Instance.Set<int>("3_move", 1);
+            NormalSingleton<DataMgr>.Instance.Set<int>(KeyConst.GUIDE3_MOVE_PLANT, 1);
         }
         RefreshCellLv(cellLv);
     }
@@ -120,10 +120,10 @@ public class NodeCell : UIUtilBase
         // After this line Lv holds the merged result, so the counters below record it: two level-3
         // units count as one level 4.
         RefreshCellLv(Lv + 1);
-        if (NormalSingleton<DataMgr>.Instance.Get<int>("2_merge") == 0)
+        if (NormalSingleton<DataMgr>.Instance.Get<int>(KeyConst.GUIDE2_DRAG_PLANT) == 0)
         {
             UMMgr.UMEvent("guide", "2_merge");
-            NormalSingleton<DataMgr>.Instance.Set<int>("2_merge", 1);
+            NormalSingleton<DataMgr>.Instance.Set<int>(KeyConst.GUIDE2_DRAG_PLANT, 1);
         }
         ShowMerge();
         //改变数据

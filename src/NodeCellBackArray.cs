@@ -87,10 +87,10 @@ public class NodeCellBackArray : MonoSingleton<NodeCellBackArray>
                     {
                         // "1_buy" is a one-time flag, so the guide event is sent only on the first
                         // coin purchase.
-                        if (NormalSingleton<DataMgr>.Instance.Get<int>("1_buy") == 0)
+                        if (NormalSingleton<DataMgr>.Instance.Get<int>(KeyConst.GUIDE1_BUY_PLANT) == 0)
                         {
                             UMMgr.UMEvent("guide", "1_buy");
-                            NormalSingleton<DataMgr>.Instance.Set<int>("1_buy", 1);
+                            NormalSingleton<DataMgr>.Instance.Set<int>(KeyConst.GUIDE1_BUY_PLANT, 1);
                         }
                         NormalSingleton<AssetMgr>.Instance.ChangeCoin(-price);
                         emptyCell.BuyChange(lv);

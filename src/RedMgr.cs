@@ -43,7 +43,7 @@ public class RedMgr : MonoSingleton<RedMgr>
     private void Awake()
     {
         // Loaded once in Awake. ChangeRed writes it back under the same "red" key.
-        Red = NormalSingleton<DataMgr>.Instance.Get<int>("red");
+        Red = NormalSingleton<DataMgr>.Instance.Get<int>(KeyConst.RED);
     }
     // Update is called once per frame
     void Update()
@@ -60,10 +60,10 @@ public class RedMgr : MonoSingleton<RedMgr>
                     IsHaveRed = true;
                     if (IsRedActive)//可见 点击领取 展示信息
                     {
-                        if (NormalSingleton<DataMgr>.Instance.Get<int>("4_redShow") == 0)
+                        if (NormalSingleton<DataMgr>.Instance.Get<int>(KeyConst.GUIDE4_RED_SHOW) == 0)
                         {
                             UMMgr.UMEvent("guide", "4_redShow");
-                            NormalSingleton<DataMgr>.Instance.Set<int>("4_redShow", 1);
+                            NormalSingleton<DataMgr>.Instance.Set<int>(KeyConst.GUIDE4_RED_SHOW, 1);
                         }
                         // Set before the view opens so Update stops counting until the view clears
                         // it.
@@ -126,7 +126,7 @@ public class RedMgr : MonoSingleton<RedMgr>
                 Debug.LogWarning("red不足");
             }
         }
-        NormalSingleton<DataMgr>.Instance.Set<int>("red", Red);
+        NormalSingleton<DataMgr>.Instance.Set<int>(KeyConst.RED, Red);
         EventCenter.Broadcast(EventType.ChangeRed);
     }
 

@@ -206,7 +206,7 @@ public class UIMgr : NormalSingleton<UIMgr>
         {
             AdMgr.HideBannerAd();
             // Home and loading unpause only once guideIndex reaches 6.
-            if (NormalSingleton<DataMgr>.Instance.Get<int>("guideIndex") >= 6)
+            if (NormalSingleton<DataMgr>.Instance.Get<int>(KeyConst.GUIDE_INDEX) >= 6)
             {
                 MonoSingleton<GameMgr>.Instance.SetPause(false);
             }

@@ -11,8 +11,8 @@ public class UserMgr : NormalSingleton<UserMgr>
     {
         get
         {
-            bool ret = NormalSingleton<DataMgr>.Instance.Get<int>("isFristLogin") == 0;
-            NormalSingleton<DataMgr>.Instance.Set<int>("isFristLogin", 1);
+            bool ret = NormalSingleton<DataMgr>.Instance.Get<int>(KeyConst.IS_FIRST_LOGIN) == 0;
+            NormalSingleton<DataMgr>.Instance.Set<int>(KeyConst.IS_FIRST_LOGIN, 1);
             return ret;
         }
     }

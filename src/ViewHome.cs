@@ -97,7 +97,7 @@ public class ViewHome : ViewBase
 
     public void CheckGuide()
     {
-        int index = NormalSingleton<DataMgr>.Instance.Get<int>("guideIndex");
+        int index = NormalSingleton<DataMgr>.Instance.Get<int>(KeyConst.GUIDE_INDEX);
 
         // Steps 0 to 5 pause the game. Step 6 unpauses it and hides the guide, and higher values
         // change nothing.

@@ -130,10 +130,10 @@ public class ViewRed : ViewBase
         // and the Ad_Red event then calls GetReward.
         if (NormalSingleton<DataMgr>.Instance.Get<int>(RedConst.KEY_AD_RED_COUNT) == 0)
         {
-            if (NormalSingleton<DataMgr>.Instance.Get<int>("6_redOpen") == 0)
+            if (NormalSingleton<DataMgr>.Instance.Get<int>(KeyConst.GUIDE6_RED_OPEN) == 0)
             {
                 UMMgr.UMEvent("guide", "6_redOpen");
-                NormalSingleton<DataMgr>.Instance.Set<int>("6_redOpen", 1);
+                NormalSingleton<DataMgr>.Instance.Set<int>(KeyConst.GUIDE6_RED_OPEN, 1);
             }
             GetReward();
         }
@@ -178,10 +178,10 @@ public class ViewRed : ViewBase
         AdMgr.CleanNative();
         AdMgr.HideBannerAd();
         Close(MonoSingleton<RedMgr>.Instance.nodeRedBtn);
-        if (NormalSingleton<DataMgr>.Instance.Get<int>("5_redClose1") == 0)
+        if (NormalSingleton<DataMgr>.Instance.Get<int>(KeyConst.GUIDE5_RED_CLOSE1) == 0)
         {
             UMMgr.UMEvent("guide", "5_redClose1");
-            NormalSingleton<DataMgr>.Instance.Set<int>("5_redClose1", 1);
+            NormalSingleton<DataMgr>.Instance.Set<int>(KeyConst.GUIDE5_RED_CLOSE1, 1);
         }
     }
     /// <summary>
@@ -193,10 +193,10 @@ public class ViewRed : ViewBase
         AdMgr.CleanNative();
         AdMgr.HideBannerAd();
         Close(MonoSingleton<RedMgr>.Instance.nodeRedBtn);
-        if (NormalSingleton<DataMgr>.Instance.Get<int>("7_redClose2") == 0)
+        if (NormalSingleton<DataMgr>.Instance.Get<int>(KeyConst.GUIDE7_RED_CLOSE2) == 0)
         {
             UMMgr.UMEvent("guide", "7_redClose2");
-            NormalSingleton<DataMgr>.Instance.Set<int>("7_redClose2", 1);
+            NormalSingleton<DataMgr>.Instance.Set<int>(KeyConst.GUIDE7_RED_CLOSE2, 1);
         }
     }
 
