@@ -10,8 +10,7 @@ public class ActivityConst
     public const string NODE_CELL_SIGNIN = "Prefab/View/Activity/NodeCellSignin";
 
     /// <summary>
-    /// ActivityMgr uses these strings as inline literals rather than through these constants, so
-    /// the two must be edited together.
+    /// Save keys that ActivityMgr reads and writes through DataMgr.
     /// </summary>
     public const string AC_PHONE_COUNT = "phonePartCount";//手机碎片
     public const string AC_RED_PART_COUNT = "redPartCount";//红包碎片

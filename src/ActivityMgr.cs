@@ -16,12 +16,12 @@ public class ActivityMgr : NormalSingleton<ActivityMgr>
     {
         get
         {
-            var template = NormalSingleton<DataMgr>.Instance.Get<string>("luckyRewardPhone");
+            var template = NormalSingleton<DataMgr>.Instance.Get<string>(ActivityConst.LUCKY_REWARD_PHONE);
             if (String.IsNullOrEmpty(template))
             {
                 int[] arr = { 5, 2, 1, 2, 1, 1, 1, 1, 1, 2, 1, 1, 1, 2, 1, 1, 2, 1, 1, 1 };
                 Tool.SortRandom(arr);
-                NormalSingleton<DataMgr>.Instance.Set<string>("luckyRewardPhone", JsonConvert.SerializeObject(arr));
+                NormalSingleton<DataMgr>.Instance.Set<string>(ActivityConst.LUCKY_REWARD_PHONE, JsonConvert.SerializeObject(arr));
                 Debug.Log("首次手机数据" + JsonConvert.SerializeObject(arr));
                 return arr;
             }
@@ -37,12 +37,12 @@ public class ActivityMgr : NormalSingleton<ActivityMgr>
     {
         get
         {
-            var template = NormalSingleton<DataMgr>.Instance.Get<string>("luckyRewardRED");
+            var template = NormalSingleton<DataMgr>.Instance.Get<string>(ActivityConst.LUCKY_REWARD_RED);
             if (String.IsNullOrEmpty(template))
             {
                 int[] arr = { 5, 2, 2, 5, 5, 2, 5, 5, 2, 5, 2, 5, 2, 2, 1, 2, 5, 2, 2, 2, 1, 5, 2, 2, 2, 2, 2, 2, 2, 2, 5, 2, 1, 1, 2, 1, 1, 1, 1 };
                 Tool.SortRandom(arr);
-                NormalSingleton<DataMgr>.Instance.Set<string>("luckyRewardRED", JsonConvert.SerializeObject(arr));
+                NormalSingleton<DataMgr>.Instance.Set<string>(ActivityConst.LUCKY_REWARD_RED, JsonConvert.SerializeObject(arr));
                 Debug.Log("首次红包数据" + JsonConvert.SerializeObject(arr));
                 return arr;
             }
@@ -75,7 +75,7 @@ public class ActivityMgr : NormalSingleton<ActivityMgr>
         {
             // Reads are clamped to 0–99, but the setter only floors at 0, so a stored 120 reads
             // back as 99.
-            int result = NormalSingleton<DataMgr>.Instance.Get<int>("phonePartCount");
+            int result = NormalSingleton<DataMgr>.Instance.Get<int>(ActivityConst.AC_PHONE_COUNT);
             if (result < 0)
                 return 0;
             else if (result >= 100)
@@ -86,7 +86,7 @@ public class ActivityMgr : NormalSingleton<ActivityMgr>
         set
         {
             value = value < 0 ? 0 : value;
-            NormalSingleton<DataMgr>.Instance.Set<int>("phonePartCount", value);
+            NormalSingleton<DataMgr>.Instance.Set<int>(ActivityConst.AC_PHONE_COUNT, value);
             EventCenter.Broadcast(EventType.AC_PhonePartCountChange);
         }
     }
@@ -96,7 +96,7 @@ public class ActivityMgr : NormalSingleton<ActivityMgr>
     {
         get
         {
-            int result = NormalSingleton<DataMgr>.Instance.Get<int>("redPartCount");
+            int result = NormalSingleton<DataMgr>.Instance.Get<int>(ActivityConst.AC_RED_PART_COUNT);
             if (result < 0)
                 return 0;
             else if (result >= 100)
@@ -107,7 +107,7 @@ public class ActivityMgr : NormalSingleton<ActivityMgr>
         set
         {
             value = value < 0 ? 0 : value;
-            NormalSingleton<DataMgr>.Instance.Set<int>("redPartCount", value);
+            NormalSingleton<DataMgr>.Instance.Set<int>(ActivityConst.AC_RED_PART_COUNT, value);
             EventCenter.Broadcast(EventType.AC_RedPartCountChange);
         }
     }
@@ -117,13 +117,13 @@ public class ActivityMgr : NormalSingleton<ActivityMgr>
     {
         get
         {
-            return NormalSingleton<DataMgr>.Instance.Get<int>("acLuckyCount");
+            return NormalSingleton<DataMgr>.Instance.Get<int>(ActivityConst.AC_LUCKY_COUNT);
         }
         set
         {
             //防止为负数
             value = value < 0 ? 0 : value;
-            NormalSingleton<DataMgr>.Instance.Set<int>("acLuckyCount", value);
+            NormalSingleton<DataMgr>.Instance.Set<int>(ActivityConst.AC_LUCKY_COUNT, value);
             EventCenter.Broadcast(EventType.AC_LuckyCountChange);
         }
     }
@@ -133,13 +133,13 @@ public class ActivityMgr : NormalSingleton<ActivityMgr>
     {
         get
         {
-            return NormalSingleton<DataMgr>.Instance.Get<int>("acLuckyCountByAd");
+            return NormalSingleton<DataMgr>.Instance.Get<int>(ActivityConst.AC_Lucky_COUNT_BY_AD);
         }
         set
         {
             //防止为负数，以及超出上限
             value = value < 0 ? 0 : value > 3 ? 3 : value;
-            NormalSingleton<DataMgr>.Instance.Set<int>("acLuckyCountByAd", value);
+            NormalSingleton<DataMgr>.Instance.Set<int>(ActivityConst.AC_Lucky_COUNT_BY_AD, value);
             EventCenter.Broadcast(EventType.AC_LuckyCountByAdChange);
         }
     }
@@ -149,7 +149,7 @@ public class ActivityMgr : NormalSingleton<ActivityMgr>
     {
         get
         {
-            return NormalSingleton<DataMgr>.Instance.Get<int>("todayRedCount");
+            return NormalSingleton<DataMgr>.Instance.Get<int>(ActivityConst.DAILY_RED_COUNT);
         }
         set
         {
@@ -158,7 +158,7 @@ public class ActivityMgr : NormalSingleton<ActivityMgr>
             // LuckyCount changes and broadcasts before the new count is stored.
             if (value % 5 == 0 && value != 0 && value <= 30)
                 LuckyCount++;
-            NormalSingleton<DataMgr>.Instance.Set<int>("todayRedCount", value);
+            NormalSingleton<DataMgr>.Instance.Set<int>(ActivityConst.DAILY_RED_COUNT, value);
             EventCenter.Broadcast(EventType.AC_LuckyCountByRedChange);
         }
     }
@@ -170,13 +170,13 @@ public class ActivityMgr : NormalSingleton<ActivityMgr>
     {
         get
         {
-            return NormalSingleton<DataMgr>.Instance.Get<int>("acSigninCount");
+            return NormalSingleton<DataMgr>.Instance.Get<int>(ActivityConst.AC_SIGNIN_COUNT);
         }
         set
         {
             // A value of 7 means all seven SigninData days have been claimed.
             value = value < 0 ? 0 : value > 7 ? 7 : value;
-            NormalSingleton<DataMgr>.Instance.Set<int>("acSigninCount", value);
+            NormalSingleton<DataMgr>.Instance.Set<int>(ActivityConst.AC_SIGNIN_COUNT, value);
             Debug.Log("Signin_（设置SiginCount）+" + value);
             EventCenter.Broadcast(EventType.AC_SigninChange);
         }
@@ -186,11 +186,11 @@ public class ActivityMgr : NormalSingleton<ActivityMgr>
         get
         {
             // Stored inverted: 0 reads as true and 1 as false.
-            return NormalSingleton<DataMgr>.Instance.Get<int>("acSigninState") == 0;
+            return NormalSingleton<DataMgr>.Instance.Get<int>(ActivityConst.AC_SIGNIN_STATE) == 0;
         }
         set
         {
-            NormalSingleton<DataMgr>.Instance.Set<int>("acSigninState", value ? 0 : 1);
+            NormalSingleton<DataMgr>.Instance.Set<int>(ActivityConst.AC_SIGNIN_STATE, value ? 0 : 1);
         }
     }
 
@@ -198,33 +198,33 @@ public class ActivityMgr : NormalSingleton<ActivityMgr>
     {
         get
         {
-            return NormalSingleton<DataMgr>.Instance.Get<int>("todayLuckyTimesAc");
+            return NormalSingleton<DataMgr>.Instance.Get<int>(ActivityConst.TODAY_LUCKY_TIMES);
         }
         set
         {
-            NormalSingleton<DataMgr>.Instance.Set<int>("todayLuckyTimesAc", value);
+            NormalSingleton<DataMgr>.Instance.Set<int>(ActivityConst.TODAY_LUCKY_TIMES, value);
         }
     }
     public int SumLuckyPhoneTimes
     {
         get
         {
-            return NormalSingleton<DataMgr>.Instance.Get<int>("sum_lucky_getphone_times");
+            return NormalSingleton<DataMgr>.Instance.Get<int>(ActivityConst.SUM_LUCKY_PHONE_TIMES);
         }
         set
         {
-            NormalSingleton<DataMgr>.Instance.Set<int>("sum_lucky_getphone_times", value);
+            NormalSingleton<DataMgr>.Instance.Set<int>(ActivityConst.SUM_LUCKY_PHONE_TIMES, value);
         }
     }
     public int SumLuckyRedTimes
     {
         get
         {
-            return NormalSingleton<DataMgr>.Instance.Get<int>("sum_lucky_getRed_times");
+            return NormalSingleton<DataMgr>.Instance.Get<int>(ActivityConst.SUM_LUCKY_RED_TIMES);
         }
         set
         {
-            NormalSingleton<DataMgr>.Instance.Set<int>("sum_lucky_getRed_times", value);
+            NormalSingleton<DataMgr>.Instance.Set<int>(ActivityConst.SUM_LUCKY_RED_TIMES, value);
         }
     }
     public bool isCanClickBtn = true;

@@ -217,7 +217,7 @@ public class GameMgr : MonoSingleton<GameMgr>
         os = 0;
 #endif
         string ua = Tool.getBase64ByString(SystemInfo.deviceModel);
-        string version = "1.0.3";
+        string version = GameConst.VERSION;
         int level = NormalSingleton<CensusMgr>.Instance.CurMaxPlantLv;
         int adv = AdMgr.GetSumRewardAdCount();
         int ins = AdMgr.GetSumInterAdCount();
@@ -254,7 +254,7 @@ public class GameMgr : MonoSingleton<GameMgr>
         os = 0;
 #endif
         string ua = Tool.getBase64ByString(SystemInfo.deviceModel);
-        string version = "1.0.3";
+        string version = GameConst.VERSION;
         double gold = NormalSingleton<AssetMgr>.Instance.Coin;
         int level = NormalSingleton<CensusMgr>.Instance.CurMaxPlantLv;
         int adv = AdMgr.GetSumRewardAdCount();

@@ -31,7 +31,7 @@ public class NodeACBtn : UIUtilBase
     {
         AdMgr.HideBannerAd();
         NormalSingleton<UIMgr>.Instance.HideGuide();
-        NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Activity/ViewGetPhone", 0);
+        NormalSingleton<UIMgr>.Instance.Show(ActivityConst.PATH_VIEW_GET_PHONE, 0);
     }
 
 

@@ -43,7 +43,7 @@ public class NodeLuckyAC : UIUtilBase
         {
             // Cell i is parented to node_cell/i, so the prefab needs one slot per entry of
             // LuckyTypeData.
-            NormalSingleton<LoadMgr>.Instance.LoadPrefab("Prefab/View/Activity/NodeLuckyCellAC", Util.Get("node_cell/" + i).Trans).GetComponent<NodeCellLuckyAC>().Init(i, NormalSingleton<ActivityMgr>.Instance.LuckyTypeData[i], NormalSingleton<ActivityMgr>.Instance.LuckyCountData[i]);
+            NormalSingleton<LoadMgr>.Instance.LoadPrefab(ActivityConst.NODE_LUCKY_CELL_AC, Util.Get("node_cell/" + i).Trans).GetComponent<NodeCellLuckyAC>().Init(i, NormalSingleton<ActivityMgr>.Instance.LuckyTypeData[i], NormalSingleton<ActivityMgr>.Instance.LuckyCountData[i]);
         }
     }
 
@@ -72,7 +72,7 @@ public class NodeLuckyAC : UIUtilBase
             // nothing.
             if(NormalSingleton<ActivityMgr>.Instance.LuckyCountByAd < 3)
             {
-                AdMgr.ShowRewardAd("AC_LuckyAD");
+                AdMgr.ShowRewardAd(AdsConst.AC_LuckyAD);
                 GetComponentInParent<ViewGetPhone>().SetMask(true);
             }
         }

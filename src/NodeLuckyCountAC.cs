@@ -39,7 +39,7 @@ public class NodeLuckyCountAC : UIUtilBase
 
         if (NormalSingleton<ActivityMgr>.Instance.LuckyCountByAd < 3)
         {
-            AdMgr.ShowRewardAd("AC_GetLuckyCountByAd");
+            AdMgr.ShowRewardAd(AdsConst.AC_GetLuckyCountByAd);
         }
     }
 

@@ -42,7 +42,7 @@ public class NodeSigninAC : UIUtilBase
         // SigninData must not have more entries than node_cell has slots.
         for (int i = 0; i < NormalSingleton<ActivityMgr>.Instance.SigninData.Length; i++)
         {
-            GameObject j = NormalSingleton<LoadMgr>.Instance.LoadPrefab("Prefab/View/Activity/NodeCellSignin", Util.Get("node_cell/" + i).Trans);
+            GameObject j = NormalSingleton<LoadMgr>.Instance.LoadPrefab(ActivityConst.NODE_CELL_SIGNIN, Util.Get("node_cell/" + i).Trans);
             // Snaps the cell to its slot's origin.
             j.transform.localPosition = Vector3.zero;
             j.GetComponent<NodeCellSignin>().Init(i, NormalSingleton<ActivityMgr>.Instance.SigninData[i]);
@@ -60,7 +60,7 @@ public class NodeSigninAC : UIUtilBase
         // sign-in is open, and the reward comes later in Ad_ACSignin.
         if (NormalSingleton<ActivityMgr>.Instance.SigninCount < 7 && NormalSingleton<ActivityMgr>.Instance.SigninState)
         {
-            AdMgr.ShowRewardAd("AC_Signin");
+            AdMgr.ShowRewardAd(AdsConst.AC_Signin);
         }
         else if(!NormalSingleton<ActivityMgr>.Instance.SigninState)
         {

@@ -70,7 +70,7 @@ public class ViewAdsAS : ViewBase
         // The ad is offered only while fewer than 1740 s (3600 - 1800 - 60) remain. Otherwise the
         // click does nothing.
         if (NormalSingleton<AssetMgr>.Instance.TS_TargetAS - Tool.GetCurTime() < 3600 - 1800 - 60)
-            AdMgr.ShowRewardAd("AS_Double");
+            AdMgr.ShowRewardAd(AdsConst.AS_DOUBLE);
     }
 
     /// <summary>

@@ -69,7 +69,7 @@ public class ViewAdsAutomatic : ViewBase
         // The ad plays only while under 1740 s (3600 - 1800 - 60) remain. Above that the click is
         // ignored.
         if (NormalSingleton<AssetMgr>.Instance.TS_TargetAutomatic - Tool.GetCurTime() < 3600 - 1800 - 60)
-            AdMgr.ShowRewardAd("automatic");
+            AdMgr.ShowRewardAd(AdsConst.AUTOMATIC);
     }
 
     /// <summary>

@@ -31,7 +31,7 @@ public class ViewAdsFreeGem : ViewBase
     {
         if (NormalSingleton<DailyMgr>.Instance.DailyFreeGemCount > 0)
         {
-            AdMgr.ShowRewardAd("freeGem");
+            AdMgr.ShowRewardAd(AdsConst.FREE_GEM);
         }
         else
         {

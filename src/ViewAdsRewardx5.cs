@@ -69,7 +69,7 @@ public class ViewAdsRewardx5 : ViewBase
         // The ad is offered only while fewer than 1740 s (3600 - 1800 - 60) remain, and a click
         // does nothing otherwise.
         if (NormalSingleton<AssetMgr>.Instance.TS_Target5xReward - Tool.GetCurTime() < 3600 - 1800 - 60)
-            AdMgr.ShowRewardAd("rewardx5");
+            AdMgr.ShowRewardAd(AdsConst.REWARD_X5);
     }
 
     /// <summary>

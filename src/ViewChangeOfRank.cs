@@ -60,7 +60,7 @@ public class ViewChangeOfRank : ViewBase
         // Rank 1 is the floor. The rank only drops later, when Ads_ReduceRank fires ReduceRank.
         if (NormalSingleton<CensusMgr>.Instance.DataRank.lv > 1)
         {
-            AdMgr.ShowRewardAd("Reduce_rank");
+            AdMgr.ShowRewardAd(AdsConst.REDUCE_RANK);
             Close();
         }
         else

@@ -35,7 +35,7 @@ public class ViewCoinBox : ViewBase
 
     private void ClickAds()
     {
-        AdMgr.ShowRewardAd("coinBox");
+        AdMgr.ShowRewardAd(AdsConst.COIN_BOX);
     }
 
     private void AdReward()

@@ -6,7 +6,7 @@ using TMPro;
 /// <summary>
 /// 活动入口界面
 /// </summary>
-[BindPrefab("Prefab/View/Activity/ViewGetPhone")]
+[BindPrefab(ActivityConst.PATH_VIEW_GET_PHONE)]
 public class ViewGetPhone : ViewBase
 {
     UIUtilData content = null;
@@ -118,7 +118,7 @@ public class ViewGetPhone : ViewBase
         // Info and close are ignored while the lock is on, so the view cannot close mid-spin.
         if (NormalSingleton<ActivityMgr>.Instance.isCanClickBtn)
         {
-            NormalSingleton<UIMgr>.Instance.Show("Prefab/View/Activity/ViewACInfo", 0, false);
+            NormalSingleton<UIMgr>.Instance.Show(ActivityConst.PATH_VIEW_AC_INFO, 0, false);
         }
     }
 

@@ -126,7 +126,7 @@ public class ViewLimitedTimeGiftPack : ViewBase
             {
                 // Nothing is granted here. The reward arrives through the Ads_ValuePack event,
                 // which calls ValuePackReward.
-                AdMgr.ShowRewardAd("ValuePack");
+                AdMgr.ShowRewardAd(AdsConst.VALUE_PACK);
             }
         }
         else
@@ -152,7 +152,7 @@ public class ViewLimitedTimeGiftPack : ViewBase
             {
                 // The reward comes later through Ads_GiftPackNoon. The time window is checked only
                 // here, before the ad.
-                AdMgr.ShowRewardAd("GiftPackNoon");   
+                AdMgr.ShowRewardAd(AdsConst.GIFT_PACK_NOON);   
             }
             else
             {
@@ -170,7 +170,7 @@ public class ViewLimitedTimeGiftPack : ViewBase
         {
             if (DailyMgr.Instance.IsNight())
             {
-                AdMgr.ShowRewardAd("GiftPackNight");
+                AdMgr.ShowRewardAd(AdsConst.GIFT_PACK_NIGHT);
             }
             else
             {

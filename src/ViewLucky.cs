@@ -117,7 +117,7 @@ public class ViewLucky : ViewBase
             }
             else
             {
-                AdMgr.ShowRewardAd("Lucky");
+                AdMgr.ShowRewardAd(AdsConst.LUCKY);
             }
         }
         else

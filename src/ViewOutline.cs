@@ -40,7 +40,7 @@ public class ViewOutline : ViewBase
     }
     private void ClickAd()
     {
-        AdMgr.ShowRewardAd("outline");
+        AdMgr.ShowRewardAd(AdsConst.OUTLINE);
     }
     private void ClickClose()
     {

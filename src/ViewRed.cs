@@ -140,7 +140,7 @@ public class ViewRed : ViewBase
         else
         {
             //成功回调
-            AdMgr.ShowRewardAd("Red");
+            AdMgr.ShowRewardAd(AdsConst.RED);
         }
     }
 

@@ -69,7 +69,7 @@ public class ViewSignin : ViewBase
     {
         if (NormalSingleton<DailyMgr>.Instance.WeeklySigninState == 0)
         {
-            AdMgr.ShowRewardAd("Signin");
+            AdMgr.ShowRewardAd(AdsConst.SIGNIN);
         }
     }
 

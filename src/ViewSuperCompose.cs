@@ -60,7 +60,7 @@ public class ViewSuperCompose : ViewBase
     /// </summary>
     private void ClickAds()
     {
-        AdMgr.ShowRewardAd("superCompose");
+        AdMgr.ShowRewardAd(AdsConst.SUPER_COMPOSE);
     }
 
     /// <summary>

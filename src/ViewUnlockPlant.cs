@@ -69,7 +69,7 @@ public class ViewUnlockPlant : ViewBase
     /// </summary>
     private void ClickAds()
     {
-        AdMgr.ShowRewardAd("unlockPlant");
+        AdMgr.ShowRewardAd(AdsConst.UNLOCK_PLANT);
     }
     
     public override void RegisterEvent()

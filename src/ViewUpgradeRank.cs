@@ -61,7 +61,7 @@ public class ViewUpgradeRank : ViewBase
     /// </summary>
     private void ClickAds()
     {
-        AdMgr.ShowRewardAd("Upgrade_rank");
+        AdMgr.ShowRewardAd(AdsConst.UPGRADE_RANK);
     }
     
     /// <summary>
