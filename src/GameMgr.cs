@@ -148,7 +148,7 @@ public class GameMgr : MonoSingleton<GameMgr>
         if (!IsCanSuperCompose)
         {
             timer_superCompose += Time.deltaTime;
-            if (timer_superCompose >= 60)
+            if (timer_superCompose >= GameConst.SUPER_COMPOSE_CD)
             {
                 timer_superCompose = 0;
                 IsCanSuperCompose = true;
@@ -210,7 +210,7 @@ public class GameMgr : MonoSingleton<GameMgr>
     /// <returns></returns>
     IEnumerator RequestCfg()
     {
-        int resid = 10011;
+        int resid = GameConst.COMPANY_LOCAL_ID;
         string device = SystemInfo.deviceUniqueIdentifier;
         int os = 0;
 #if UNITY_EDITOR
@@ -247,7 +247,7 @@ public class GameMgr : MonoSingleton<GameMgr>
     /// <returns></returns>
     IEnumerator RequestPing()
     {
-        int resid = 10011;
+        int resid = GameConst.COMPANY_LOCAL_ID;
         string device = SystemInfo.deviceUniqueIdentifier;
         int os = 0;
 #if UNITY_EDITOR

@@ -196,9 +196,9 @@ public class NodeBtnArray : UIUtilBase
     }
     void RefreshRed_RewardWave()
     {
-        // Seconds as a TimeSpan, for example 60 gives "01:00". The "/3" daily cap is fixed text.
+        // Seconds as a TimeSpan, for example 60 gives "01:00". The count is out of the daily cap, MAX_REWARD_WAVE_COUNT.
         TimeSpan time = new TimeSpan(0, 0, time_RewardWave);
-        Util.Get("btn_rewardWave/tmp_count").Tmp.text = MonoSingleton<GameMgr>.Instance.IsRewardWave ?  time.ToString(@"mm\:ss") : $"({NormalSingleton<DailyMgr>.Instance.DailyRewardWaveCount}/{3})";
+        Util.Get("btn_rewardWave/tmp_count").Tmp.text = MonoSingleton<GameMgr>.Instance.IsRewardWave ?  time.ToString(@"mm\:ss") : $"({NormalSingleton<DailyMgr>.Instance.DailyRewardWaveCount}/{GameConst.MAX_REWARD_WAVE_COUNT})";
         // The button hides only when both the daily uses and the running wave are gone, so the
         // last wave stays visible until it ends.
         if (NormalSingleton<DailyMgr>.Instance.DailyRewardWaveCount <= 0 && time_RewardWave <= 0)

@@ -250,7 +250,7 @@ public class NodeCellBackArray : MonoSingleton<NodeCellBackArray>
     {
         //空投
         timer_CyclicalDrop += Time.deltaTime;
-        if (timer_CyclicalDrop >= 30)
+        if (timer_CyclicalDrop >= GameConst.TIME_CD_DROPBOX)
         {
             timer_CyclicalDrop = 0;
             DropBoxCyclical();

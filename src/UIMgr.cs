@@ -39,14 +39,14 @@ public class UIMgr : NormalSingleton<UIMgr>
                 if (Tool.IsPad())
                 {
                     _canvas.GetComponent<CanvasScaler>().matchWidthOrHeight = 1;
-                    _canvas.GetComponent<CanvasScaler>().referenceResolution = new Vector2(750, 1334);
+                    _canvas.GetComponent<CanvasScaler>().referenceResolution = new Vector2(GameConst.DESIGN_WIDTH, GameConst.DESIGN_HEIGHT);
                 }
                 else
                 {
                     _canvas.GetComponent<CanvasScaler>().matchWidthOrHeight = 0;
                     // This is integer math: Screen.height * 750 is computed first, then divided,
                     // so the result is truncated rather than rounded.
-                    _canvas.GetComponent<RectTransform>().sizeDelta = new Vector3(750, Screen.height * 750 / Screen.width);
+                    _canvas.GetComponent<RectTransform>().sizeDelta = new Vector3(GameConst.DESIGN_WIDTH, Screen.height * GameConst.DESIGN_WIDTH / Screen.width);
                 }
             }
             if (_canvas == null)
@@ -231,13 +231,13 @@ public class UIMgr : NormalSingleton<UIMgr>
             return _views[path];
         }
         var prefabView = NormalSingleton<LoadMgr>.Instance.LoadPrefab(path, ViewParent);
-        prefabView.GetComponent<RectTransform>().sizeDelta = new Vector3(750, Screen.height * 750 / Screen.width);
+        prefabView.GetComponent<RectTransform>().sizeDelta = new Vector3(GameConst.DESIGN_WIDTH, Screen.height * GameConst.DESIGN_WIDTH / Screen.width);
         // Pads get a fixed 750x1334 size. Other devices get the same width-based height as the
         // canvas.
         if (Tool.IsPad())
-            prefabView.GetComponent<RectTransform>().sizeDelta = new Vector2(750, 1334);
+            prefabView.GetComponent<RectTransform>().sizeDelta = new Vector2(GameConst.DESIGN_WIDTH, GameConst.DESIGN_HEIGHT);
         else
-            prefabView.GetComponent<RectTransform>().sizeDelta = new Vector3(750, Screen.height * 750 / Screen.width);
+            prefabView.GetComponent<RectTransform>().sizeDelta = new Vector3(GameConst.DESIGN_WIDTH, Screen.height * GameConst.DESIGN_WIDTH / Screen.width);
         // The component type is resolved from the path. If it is not an IView, an error is logged
         // and null is returned.
         var type = BindUtil.GetType(path);

@@ -24,7 +24,7 @@ public class ViewAdsFreeGem : ViewBase
     {
         Util.Get("node/img_icon/tmp_count").Tmp.text = string.Format("x{0}", reward);
         // DailyFreeGemCount counts uses left out of 5, so 3 left shows "2/5".
-        Util.Get("node/tmp_tip").Tmp.text = string.Format("当天已领{0}/{1}次", 5 - NormalSingleton<DailyMgr>.Instance.DailyFreeGemCount, 5);
+        Util.Get("node/tmp_tip").Tmp.text = string.Format("当天已领{0}/{1}次", GameConst.MAX_FREE_GEM_COUNT - NormalSingleton<DailyMgr>.Instance.DailyFreeGemCount, GameConst.MAX_FREE_GEM_COUNT);
     }
 
     private void ClickAd()

@@ -169,7 +169,7 @@ public class ViewHome : ViewBase
     {
         // Taking the flyer stops its flight, hides it and restarts the 100 s countdown before the ad
         // view opens.
-        timer = 100;
+        timer = GameConst.FLY_CD;
         fly.transform.DOKill();
         fly.transform.localPosition = array_fly_pos[0];
         fly.SetActive(false);
@@ -249,7 +249,7 @@ public class ViewHome : ViewBase
         fly.transform.DOKill();
         // One flight takes 25 s. Completion hides the flyer and restarts the 100 s countdown.
         fly.transform.DOLocalPath(array_fly_pos, 25, PathType.CatmullRom, PathMode.TopDown2D).SetEase(Ease.Linear).OnComplete(() => {
-            timer = 100;
+            timer = GameConst.FLY_CD;
             fly.transform.localPosition = array_fly_pos[0];
             fly.SetActive(false);
         });
@@ -260,7 +260,7 @@ public class ViewHome : ViewBase
     /// Seconds until the next flyer. It stays at or below zero while a flyer is out, which stops
     /// the countdown until reset.
     /// </summary>
-    private float timer = 100;
+    private float timer = GameConst.FLY_CD;
 
     void Update()
     {

@@ -50,9 +50,9 @@ public class ViewLucky : ViewBase
     {
         // At 5 spins left the next spin is free and the ad icon hides. Below 5, each spin goes
         // through an ad.
-        Util.Get("node/btn_claim/img_ad").SetActive(DailyMgr.Instance.DailyLuckyCount < 5);
-        Util.Get("node/btn_claim/tmp_free").Trans.localPosition = DailyMgr.Instance.DailyLuckyCount >= 5 ? new Vector3(0, 1) : new Vector3(36, 1);
-        Util.Get("node/tmp_count").Tmp.text = $"免费次数 {DailyMgr.Instance.DailyLuckyCount}/{5}";
+        Util.Get("node/btn_claim/img_ad").SetActive(DailyMgr.Instance.DailyLuckyCount < GameConst.MAX_LUCKY_COUNT);
+        Util.Get("node/btn_claim/tmp_free").Trans.localPosition = DailyMgr.Instance.DailyLuckyCount >= GameConst.MAX_LUCKY_COUNT ? new Vector3(0, 1) : new Vector3(36, 1);
+        Util.Get("node/tmp_count").Tmp.text = $"免费次数 {DailyMgr.Instance.DailyLuckyCount}/{GameConst.MAX_LUCKY_COUNT}";
     }
     private void StartSpinning() 
     {
@@ -111,7 +111,7 @@ public class ViewLucky : ViewBase
         // At 0 no spins remain for the day.
         if (DailyMgr.Instance.DailyLuckyCount > 0)
         {
-            if (DailyMgr.Instance.DailyLuckyCount == 5)
+            if (DailyMgr.Instance.DailyLuckyCount == GameConst.MAX_LUCKY_COUNT)
             {
                 StartSpinning();
             }
