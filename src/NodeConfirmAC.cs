@@ -70,11 +70,11 @@ public class NodeConfirmAC : UIUtilBase
     /// </summary>
     void ClickConfirm()
     {
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
     void ClickClose()
     {
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 }

@@ -28,7 +28,7 @@ public class ViewAdsAS : ViewBase
     {
         // A full bar is 1800 s. The fill is set before the decrement, so it shows one second more
         // than the text.
-        Util.Get("node/timebar").Img.fillAmount = time_AS / (1800f);
+        Util.Get("node/timebar").Img.fillAmount = time_AS / 1800f;
         time_AS--;
         if (time_AS <= 0)
         {

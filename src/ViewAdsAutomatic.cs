@@ -28,7 +28,7 @@ public class ViewAdsAutomatic : ViewBase
     {
         // A full bar is 1800 s. The fill uses the value before the decrement, one second ahead of
         // the text.
-        Util.Get("node/timebar").Img.fillAmount = time_Automatic / (1800f);
+        Util.Get("node/timebar").Img.fillAmount = time_Automatic / 1800f;
         time_Automatic--;
         if (time_Automatic <= 0)
         {

@@ -28,7 +28,7 @@ public class ViewAdsRewardx5 : ViewBase
     {
         // 1800 s fills the bar. The fill is taken before the decrement, one second ahead of the
         // text.
-        Util.Get("node/timebar").Img.fillAmount = time_Rewardx5 / (1800f);
+        Util.Get("node/timebar").Img.fillAmount = time_Rewardx5 / 1800f;
         time_Rewardx5--;
         if (time_Rewardx5 <= 0)
         {

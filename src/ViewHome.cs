@@ -213,7 +213,7 @@ public class ViewHome : ViewBase
     /// </summary>
     void RefreshEXPBar()
     {
-        float num = (float)(NormalSingleton<CensusMgr>.Instance.EXP / NormalSingleton<CensusMgr>.Instance.DataRank.NextExp);
+        float num = NormalSingleton<CensusMgr>.Instance.EXP / NormalSingleton<CensusMgr>.Instance.DataRank.NextExp;
         // Capped at 1. The rank button turns visible, alpha 1, only when the bar is full.
         num = num > 1 ? 1 : num;
         EXP_bar.fillAmount = num;
