@@ -187,13 +187,13 @@ public class AudioMgr : MonoSingleton<AudioMgr>
     /// <summary>
     /// Does nothing if the source or object is already gone.
     /// </summary>
-    IEnumerator RemoveAudio(GameObject obj, AudioSource audioClip)
+    IEnumerator RemoveAudio(GameObject obj, AudioSource audioSource)
     {
-        if (audioClip && obj!=null)
+        if (audioSource && obj!=null)
         {
             // Waits the clip length plus a 0.3 s margin, so a 2 s clip is destroyed after 2.3 s.
-            yield return new WaitForSeconds(audioClip.clip.length + 0.3f);
-            audioSourceList.Remove(audioClip);
+            yield return new WaitForSeconds(audioSource.clip.length + 0.3f);
+            audioSourceList.Remove(audioSource);
             Destroy(obj);
         }
     }

@@ -42,7 +42,7 @@ public class MoveItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
             return;
         }
         otherTag = eventData.pointerCurrentRaycast.gameObject.tag;
-        GameObject self = eventData.pointerCurrentRaycast.gameObject;
+        GameObject hitObject = eventData.pointerCurrentRaycast.gameObject;
         if (otherTag != null && isDragging)
         {
             // The dragged object always returns to its own slot. Moves, merges and sales are shown
@@ -52,7 +52,7 @@ public class MoveItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
             {
                 case "CELL_BACK":
                 case "CELL_FRONT":
-                targetCell = self.GetComponent<NodeCell>();
+                targetCell = hitObject.GetComponent<NodeCell>();
                 // Dropped back on its own cell: the plant stays where it was.
                 if (targetCell == curCell) break;
                 targetCell.MoveChange(curCell.Lv);
@@ -79,13 +79,13 @@ public class MoveItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
                 curCell.MoveChange(0);
                 break;
                 case "DEFENDER"://合成
-                targetCell = self.GetComponentInParent<NodeCell>();
-                int temp = targetCell.Lv;
-                if (curCell.Lv == temp)
+                targetCell = hitObject.GetComponentInParent<NodeCell>();
+                int targetLv = targetCell.Lv;
+                if (curCell.Lv == targetLv)
                 {
                     // Merging stops at level 50, so two level-50 plants stay as they are.
                     if (curCell.Lv >= 50) return;
-                    Debug.Log("合成等级" + temp);
+                    Debug.Log("合成等级" + targetLv);
                     targetCell.ComposeChange();
                     curCell.MoveChange(0);
                     if (DataMgr.Instance.Get<int>(KeyConst.GUIDE_INDEX) == 2)
@@ -100,7 +100,7 @@ public class MoveItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
                     // Different levels swap: the target takes the dragged level and the source
                     // takes the target's old level.
                     targetCell.MoveChange(curCell.Lv);
-                    curCell.MoveChange(temp);
+                    curCell.MoveChange(targetLv);
                 }
                 break;
             }

@@ -212,11 +212,11 @@ public class NodeBtnArray : UIUtilBase
     }
     void RefreshRed_LimitedTimeGiftPack()
     {
-        bool state1 = NormalSingleton<DailyMgr>.Instance.NoviceGiftPackState == 0;
-        bool state2 = NormalSingleton<DailyMgr>.Instance.DailyValuePackState == 0;
-        bool state3 = NormalSingleton<DailyMgr>.Instance.DailyGiftPackStateAtNoon == 0 && NormalSingleton<DailyMgr>.Instance.IsNoon();
-        bool state4 = NormalSingleton<DailyMgr>.Instance.DailyGiftPackStateAtNight == 0 && NormalSingleton<DailyMgr>.Instance.IsNight();
-        Util.Get("btn_giftPack/img_red").SetActive(state1 || state2 || state3 || state4);
+        bool canClaimNovice = NormalSingleton<DailyMgr>.Instance.NoviceGiftPackState == 0;
+        bool canClaimValuePack = NormalSingleton<DailyMgr>.Instance.DailyValuePackState == 0;
+        bool canClaimNoon = NormalSingleton<DailyMgr>.Instance.DailyGiftPackStateAtNoon == 0 && NormalSingleton<DailyMgr>.Instance.IsNoon();
+        bool canClaimNight = NormalSingleton<DailyMgr>.Instance.DailyGiftPackStateAtNight == 0 && NormalSingleton<DailyMgr>.Instance.IsNight();
+        Util.Get("btn_giftPack/img_red").SetActive(canClaimNovice || canClaimValuePack || canClaimNoon || canClaimNight);
     }
     void RefreshRed_Rewardx5()
     {
@@ -374,8 +374,8 @@ public class NodeBtnArray : UIUtilBase
         {
             NormalSingleton<AssetMgr>.Instance.ConsumeRankBoxCount();
             // Int Random.Range excludes the upper bound, so the box gives 2, 3 or 4.
-            int diamond = UnityEngine.Random.Range(2,5);
-            NormalSingleton<UIMgr>.Instance.ShowAssetConfirm(diamond,1);
+            int rewardType = UnityEngine.Random.Range(2,5);
+            NormalSingleton<UIMgr>.Instance.ShowAssetConfirm(rewardType,1);
         }
         else
         {

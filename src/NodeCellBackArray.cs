@@ -140,7 +140,7 @@ public class NodeCellBackArray : MonoSingleton<NodeCellBackArray>
     private (int, int) CheckSameCell()
     {
 
-        (int, int) valueTuple = (-1, -1);
+        (int, int) sameCell = (-1, -1);
         var dicSameCell = new Dictionary<int, int>();
         for (int i = 0; i < list_Cells.Count; i++)
         {
@@ -148,7 +148,7 @@ public class NodeCellBackArray : MonoSingleton<NodeCellBackArray>
             {
                 if (dicSameCell.ContainsKey(list_Cells[i].Lv))
                 {
-                    valueTuple = (dicSameCell[list_Cells[i].Lv], i);
+                    sameCell = (dicSameCell[list_Cells[i].Lv], i);
                     break;   //匹配到链表第一个相同植物之后退出
                 }
                 else
@@ -159,7 +159,7 @@ public class NodeCellBackArray : MonoSingleton<NodeCellBackArray>
                 }
             }
         }
-        return valueTuple;
+        return sameCell;
     }
 
     public void StartAutomaicCompose()

@@ -190,9 +190,9 @@ public class NodePlant : UIUtilBase
     /// </summary>
     private bool IsInRange()
     {
-        Vector3 dir = target.transform.position;
-        Vector3 dirz = transform.InverseTransformPoint(dir);
-        float dis = Vector2.Distance(dir, dirz);
+        Vector3 targetPos = target.transform.position;
+        Vector3 localPos = transform.InverseTransformPoint(targetPos);
+        float dis = Vector2.Distance(targetPos, localPos);
 
         return dis <= (Tool.IsIphonex() ? 800 : 600);
     }

@@ -47,8 +47,8 @@ public class NodeRandomTip : MonoBehaviour
         list_reward.Add(500);
 
         // Random.Range(0, 100) returns 0 to 99, so 90 to 99 gives the phone line 10% of the time.
-        int nameType = Random.Range(0, 100) >= 90 ? 1 : 0;
-        if (nameType == 0)
+        int tipType = Random.Range(0, 100) >= 90 ? 1 : 0;
+        if (tipType == 0)
         {
             int reward = list_reward[Random.Range(0, list_reward.Count)];
             transform.Find("bg/node/desc").GetComponent<Text>().text = string.Format("用户<color=#50ccbc>{0}</color>{1}<color=#f24736>{2}</color>元成功",

@@ -42,10 +42,10 @@ public class NodeSigninAC : UIUtilBase
         // SigninData must not have more entries than node_cell has slots.
         for (int i = 0; i < NormalSingleton<ActivityMgr>.Instance.SigninData.Length; i++)
         {
-            GameObject j = NormalSingleton<LoadMgr>.Instance.LoadPrefab(ActivityConst.NODE_CELL_SIGNIN, Util.Get("node_cell/" + i).Trans);
+            GameObject cell = NormalSingleton<LoadMgr>.Instance.LoadPrefab(ActivityConst.NODE_CELL_SIGNIN, Util.Get("node_cell/" + i).Trans);
             // Snaps the cell to its slot's origin.
-            j.transform.localPosition = Vector3.zero;
-            j.GetComponent<NodeCellSignin>().Init(i, NormalSingleton<ActivityMgr>.Instance.SigninData[i]);
+            cell.transform.localPosition = Vector3.zero;
+            cell.GetComponent<NodeCellSignin>().Init(i, NormalSingleton<ActivityMgr>.Instance.SigninData[i]);
         }
     }
 

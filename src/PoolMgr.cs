@@ -29,12 +29,12 @@ public class PoolMgr : NormalSingleton<PoolMgr>{
         // Reuses the first pooled item and removes it from the list, so one object is never handed
         // out twice.
         if (pools.ContainsKey(objName) && pools[objName].Count > 0) {
-            GameObject pool = pools[objName][0];
-            pools[objName].Remove(pool);
-            pool.transform.SetParent(parent);
-            pool.transform.localPosition = Vector3.zero;
-            pool.SetActive(true);
-            return pool;
+            GameObject obj = pools[objName][0];
+            pools[objName].Remove(obj);
+            obj.transform.SetParent(parent);
+            obj.transform.localPosition = Vector3.zero;
+            obj.SetActive(true);
+            return obj;
         }
         //在池子没有东西的时候就从Resources中取
         GameObject go = GameObject.Instantiate(Resources.Load<GameObject>(Paths.POOL_FOLDER + objName));
