@@ -25,6 +25,6 @@ public class LaunchGame : MonoBehaviour
         //配置数据单例
         NormalSingleton<ConfigDataMgr>.Instance.Init();
         //显示Loading界面
-        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_LOADING, (int)UiLayer.Bottom, false);
+        NormalSingleton<UIMgr>.Instance.Show(Paths.VIEW_LOADING, 0, false);
     }
 }

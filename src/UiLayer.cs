@@ -1,7 +1,0 @@
-/// <summary>
-/// 界面层级
-/// </summary>
-public enum UiLayer
-{
-    Bottom
-}
