@@ -572,8 +572,8 @@ public class NodeBtnArray : UIUtilBase
         else
         {
             // The label text doubles as the state flag: RewardNormal runs only while the label
-            // differs from the idle text, so that text must match the one set at 515 and in the
-            // prefab, or a mismatch calls RewardNormal on the first idle frame.
+            // differs from the idle text, so that text must match the one set when the countdown ends
+            // and in the prefab, or a mismatch calls RewardNormal on the first idle frame.
             if(tmp_time_rewardx5.text != "收益x5")
             {
                 tmp_time_rewardx5.text = "收益x5";
