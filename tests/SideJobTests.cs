@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Xunit;
 
-/// <summary>Jobs 22-26 of JOBS.md, each run in the player as a user runs it.</summary>
+/// <summary>Red envelopes, the flying heart, the activity page, the marquee and the server requests, each run in the player as a user runs it.</summary>
 public class SideJobTests
 {
     [Fact]
