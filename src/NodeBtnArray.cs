@@ -196,7 +196,7 @@ public class NodeBtnArray : UIUtilBase
     }
     void RefreshRed_RewardWave()
     {
-        // Seconds as a TimeSpan, for example 60 gives "01:00". The count is out of the daily cap, MAX_REWARD_WAVE_COUNT.
+        // Seconds as a TimeSpan, for example 60 gives "01:00".
         TimeSpan time = new TimeSpan(0, 0, time_RewardWave);
         Util.Get("btn_rewardWave/tmp_count").Tmp.text = MonoSingleton<GameMgr>.Instance.IsRewardWave ?  time.ToString(@"mm\:ss") : $"({NormalSingleton<DailyMgr>.Instance.DailyRewardWaveCount}/{GameConst.MAX_REWARD_WAVE_COUNT})";
         // The button hides only when both the daily uses and the running wave are gone, so the
